@@ -1,0 +1,7 @@
+using UnityEngine;
+
+#if UNITY_EDITOR
+using UnityEditor;
+#endif
+
+public enum WaterQuality { High = 2, Medium = 1, Low = 0, }
