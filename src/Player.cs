@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;
-using UnityStandardAssets.ImageEffects;
 
 public class Player : MonoBehaviour
 {

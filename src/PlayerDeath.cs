@@ -1,7 +1,5 @@
 using System.Collections;
 using UnityEngine;
-using Assets.SimpleAndroidNotifications;
-using UnityStandardAssets.ImageEffects;
 
 
 	public class PlayerDeath: MonoBehaviour

@@ -1,7 +1,7 @@
 /*
  * Runs the first-start language screen: choosing English or Russian stores 1 or 0 under the
  * english preference, shows the matching notice, hides both buttons and schedules loading of
- * MainMenu after 15 seconds. When SelectLangOn is false, Start skips the choice and only schedules
+ * Menu after 15 seconds. When SelectLangOn is false, Start skips the choice and only schedules
  * the load.
  */
 using UnityEngine;
@@ -59,7 +59,7 @@ public class SelectLang : MonoBehaviour {
 		if (IsInvoking("InvokeLoading")) {
 			CancelInvoke("InvokeLoading");
 		}
-		Loading("MainMenu");
+		Loading("Menu");
 	}
 	
 	private void Loading(string levelName) {

@@ -1,0 +1,83 @@
+// Stand-in for UnityEngine's sound and animation: AudioClip, AudioSource and AudioListener keep
+// their playing state and volumes (nothing is heard); Animator keeps its parameters and a current
+// state whose normalized time grows with scaled time (the controllers are assets that are not here).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length { get; }
+        /// <summary>A host-made clip: a name and a length in seconds.</summary>
+        public AudioClip(string name, float length = 1) { this.name = name; this.length = length; }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        bool paused;
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1;
+        public bool ignoreListenerVolume { get; set; }
+        public bool isPlaying { get; private set; }
+        public float time { get; set; }
+        /// <summary>The clip of the last PlayOneShot (read by the host).</summary>
+        public AudioClip lastOneShot { get; private set; }
+
+        bool CanPlay()
+        {
+            if (isActiveAndEnabled) return true;
+            Debug.LogWarning("Can not play a disabled audio source");
+            return false;
+        }
+        public void Play() { if (CanPlay()) { isPlaying = true; paused = false; } }
+        public void Stop() { isPlaying = paused = false; }
+        public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
+        public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
+        public void PlayOneShot(AudioClip clip) { if (CanPlay()) lastOneShot = clip; }
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1;
+        public static bool pause { get; set; }
+        static AudioListener() => Engine.Cleared += () => { volume = 1; pause = false; };
+    }
+
+    public struct AnimatorStateInfo
+    {
+        internal string state;
+        public float normalizedTime { get; internal set; }
+        public float length { get; internal set; }
+        public bool IsName(string name) => state == name;
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        AnimatorStateInfo current;
+        public float speed { get; set; } = 1;
+        /// <summary>Seconds each state lasts, by name (a host setting); one second when not given.</summary>
+        public readonly Dictionary<string, float> StateLengths = new Dictionary<string, float>();
+
+        static Animator() => Engine.Animate += () =>
+        {
+            foreach (var a in Engine.Objects.ToList().SelectMany(g => g.components.OfType<Animator>()))
+                if (a.isActiveAndEnabled && a.current.state != null)
+                    a.current.normalizedTime += Time.deltaTime * a.speed / a.current.length;
+        };
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0)
+        {
+            float length = StateLengths.TryGetValue(stateName, out var l) ? l : 1;
+            current = new AnimatorStateInfo { state = stateName, normalizedTime = normalizedTime, length = length };
+        }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => current;
+        public void SetTrigger(string name) => parameters[name] = true;
+        public void SetBool(string name, bool value) => parameters[name] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
+        public void SetFloat(string name, float value) => parameters[name] = value;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+    }
+}
