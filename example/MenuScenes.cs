@@ -73,7 +73,7 @@ public static class MenuScenes
         screen.LoadingAudio.transform.parent = screen.transform;
     }
 
-    static void BuildLanguageScreen()
+    public static void BuildLanguageScreen()
     {
         new GameObject("EventSystem").AddComponent<EventSystem>();
         var canvas = Ui("Canvas", null, typeof(Canvas)).transform;
@@ -88,7 +88,7 @@ public static class MenuScenes
         BuildLoadScreen();
     }
 
-    static void BuildMenu()
+    public static void BuildMenu()
     {
         new GameObject("EventSystem").AddComponent<EventSystem>();
         var canvas = Ui("Canvas", null, typeof(Canvas)).transform;
@@ -109,6 +109,8 @@ public static class MenuScenes
         menu.Btn_Exit2 = MakeButton("Exit2", "Выход", vrButtons, menu.Exit);
         menu.VRText = Label("VRText", "", canvas);
         menu.VRText2 = Label("VRText2", "", canvas);
+        MakeButton("LanguageEnglish", "English", canvas, menu.English);
+        MakeButton("LanguageRussian", "Русский", canvas, menu.Russian);
         menu.Logo_ru = Ui("Logo_ru", canvas, typeof(Image)).GetComponent<Image>();
         menu.Logo_en = Ui("Logo_en", canvas, typeof(Image)).GetComponent<Image>();
 
@@ -117,8 +119,6 @@ public static class MenuScenes
         var optionsTitle = Label("OptionsTitle", "Настройки", options);
         var subtitles = Label("Subtitles", "субтитры", options);
         var volume = Label("SoundVolume", "Громкость", options);
-        MakeButton("LanguageEnglish", "English", options, menu.English);
-        MakeButton("LanguageRussian", "Русский", options, menu.Russian);
         menu.Btn_Option = MakeButton("Back", "OK", options, menu.Options);
 
         var english = new GameObject("English").AddComponent<English>();

@@ -148,7 +148,7 @@ namespace UnityEngine
                 for (int i = 0; i < b.invokes.Count; i++)
                 {
                     var inv = b.invokes[i];
-                    if (inv.due > Time.time || b.destroyed) continue;
+                    if (inv.due > Time.time + 1e-4f || b.destroyed) continue;
                     if (inv.rate < 0) b.invokes.RemoveAt(i--);
                     else b.invokes[i] = (inv.method, inv.due + inv.rate, inv.rate);
                     if (FindMethod(b.GetType(), inv.method, 0) == null) Debug.LogError($"Trying to Invoke method: {b.GetType().Name}.{inv.method} couldn't be called.");
@@ -164,7 +164,7 @@ namespace UnityEngine
                 if (c.done || c.startFrame == Time.frameCount) continue;
                 bool ready = c.waitingOn switch
                 {
-                    WaitForSeconds _ => Time.time >= c.resumeAt - 1e-5f,
+                    WaitForSeconds _ => Time.time >= c.resumeAt - 1e-4f,
                     YieldInstruction y => y.Ready,
                     _ => true,
                 };
