@@ -48,7 +48,7 @@ public static class MenuScenes
         return button;
     }
 
-    static void BuildLoadScreen()
+    public static void BuildLoadScreen()
     {
         var screen = Ui("LoadScreen", null, typeof(Canvas)).AddComponent<LoadScreen>();
         Image Picture(string name) => Ui(name, screen.transform, typeof(Image)).GetComponent<Image>();
@@ -88,6 +88,28 @@ public static class MenuScenes
         BuildLoadScreen();
     }
 
+    /// <summary>The options screen: bl_AllOptions and EnglishOptions on one object, three tabs.</summary>
+    public static bl_AllOptions BuildSettings(Transform parent)
+    {
+        var settings = Parts.Make("Settings", parent, typeof(RectTransform));
+        var all = settings.AddComponent<bl_AllOptions>();
+        all.ApplyOnStart = true;
+        Parts.Fill(all, settings.transform, "PlayerWitFPC");
+        var labels = settings.AddComponent<EnglishOptions>();
+        labels.OptionText2 = MakeButton("Apply", "Применить", settings.transform, all.SaveOptions).GetComponentInChildren<Text>();
+        Parts.Fill(labels, settings.transform);
+        var panels = new[] { "Graphics", "Audio", "Controls" };
+        var tabs = new Button[panels.Length];
+        for (int i = 0; i < panels.Length; i++)
+        {
+            int id = i;
+            tabs[i] = MakeButton(panels[i] + "Tab", panels[i], settings.transform, () => all.ChangeWindow(id));
+        }
+        Parts.Set(all, "Panels", Array.ConvertAll(panels, p => Parts.Make(p, settings.transform, typeof(RectTransform))));
+        Parts.Set(all, "PanelButtons", tabs);
+        return all;
+    }
+
     public static void BuildMenu()
     {
         new GameObject("EventSystem").AddComponent<EventSystem>();
@@ -120,6 +142,7 @@ public static class MenuScenes
         var subtitles = Label("Subtitles", "субтитры", options);
         var volume = Label("SoundVolume", "Громкость", options);
         menu.Btn_Option = MakeButton("Back", "OK", options, menu.Options);
+        BuildSettings(options);
 
         var english = new GameObject("English").AddComponent<English>();
         english.text1 = menu.Btn_Continue.GetComponentInChildren<Text>(true);

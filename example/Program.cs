@@ -59,7 +59,7 @@ static class Program
     {
         Console.WriteLine($"scene: {shown}");
         foreach (Button button in UnityEngine.Object.FindObjectsOfType(typeof(Button)))
-            if (button.GetComponentInParent<Canvas>().enabled)
+            if (button.GetComponentInParent<Canvas>().enabled && button.GetComponentInChildren<Text>().text != "")
             Console.WriteLine($"  [{button.GetComponentInChildren<Text>().text}]" + (button.interactable ? "" : " (not interactable)"));
     }
 }

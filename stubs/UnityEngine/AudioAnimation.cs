@@ -55,27 +55,30 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        AnimatorStateInfo current;
+        string state = "";
+        float seconds;
         public float speed { get; set; } = 1;
-        /// <summary>Seconds each state lasts, by name (a host setting); one second when not given.</summary>
+        /// <summary>Seconds each state lasts, by name (a host setting; "" is the state it starts in); one second when not given.</summary>
         public readonly Dictionary<string, float> StateLengths = new Dictionary<string, float>();
+        /// <summary>The parameters the scripts set (read by the host).</summary>
+        public IReadOnlyDictionary<string, object> Parameters => parameters;
 
         static Animator() => Engine.Animate += () =>
         {
             foreach (var a in Engine.Objects.ToList().SelectMany(g => g.components.OfType<Animator>()))
-                if (a.isActiveAndEnabled && a.current.state != null)
-                    a.current.normalizedTime += Time.deltaTime * a.speed / a.current.length;
+                if (a.isActiveAndEnabled) a.seconds += Time.deltaTime * a.speed;
         };
 
+        float Length => StateLengths.TryGetValue(state, out var l) ? l : 1;
         public void Play(string stateName, int layer = -1, float normalizedTime = 0)
         {
-            float length = StateLengths.TryGetValue(stateName, out var l) ? l : 1;
-            current = new AnimatorStateInfo { state = stateName, normalizedTime = normalizedTime, length = length };
+            state = stateName;
+            seconds = normalizedTime * Length;
         }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => current;
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            new AnimatorStateInfo { state = state, length = Length, normalizedTime = seconds / Length };
         public void SetTrigger(string name) => parameters[name] = true;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[name] = value;
         public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0;
         public void SetInteger(string name, int value) => parameters[name] = value;
