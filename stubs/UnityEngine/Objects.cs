@@ -214,7 +214,7 @@ namespace UnityEngine
         {
             foreach (var c in coroutines.Where(c => c.method == methodName).ToList()) StopCoroutine(c);
         }
-        public void StopAllCoroutines()
+        internal void StopAllCoroutines()
         {
             foreach (var c in coroutines.ToList()) StopCoroutine(c);
         }

@@ -46,8 +46,8 @@ namespace UnityEngine
             get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
 
         Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
