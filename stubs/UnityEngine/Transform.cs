@@ -35,7 +35,7 @@ namespace UnityEngine
             parentTransform.children.Add(this);
         }
 
-        Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
+        internal Vector3 lossyScale => parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale);
         public Vector3 position
         {
             get => parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition);

@@ -2,6 +2,7 @@
 // Renderer, Material, textures and sprites, LineRenderer; Collider, BoxCollider,
 // CharacterController and Physics; UnityEngine.AI's agent and paths. Nothing is drawn; values are
 // kept for the scripts and the host.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -73,30 +74,96 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public virtual Bounds bounds => new Bounds(transform.position, transform.localScale);
+        internal virtual Vector3 LocalSize => Vector3.one;
+        public Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.lossyScale, LocalSize));
+        internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds => new Bounds(transform.position, Vector3.Scale(transform.localScale, size));
+        internal override Vector3 LocalSize => size;
     }
 
+    // Its capsule counts as a box one unit wide and two high.
     public class CharacterController : Collider
     {
+        internal override Vector3 LocalSize => new Vector3(1, 2, 1);
         public void Move(Vector3 motion) => transform.position += motion;
     }
 
     public class Physics
     {
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static Physics()
+        {
+            Engine.FixedStep += SendTriggers;
+            Engine.Cleared += touching.Clear;
+        }
+
+        static List<Collider> Colliders() => Engine.Objects.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList();
+
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, Mathf.Infinity);
+
+        /// <summary>The nearest live collider whose layer is in the mask that the ray meets within the distance, seen as a box from its transform; a ray that starts inside a box does not hit it.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0)
         {
             hitInfo = default;
-            return false;
+            var dir = direction.normalized;
+            float best = maxDistance;
+            foreach (var c in Colliders())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                var o = c.transform.InverseTransformPoint(origin);
+                var d = c.transform.InverseTransformPoint(origin + dir) - o;
+                float near = float.NegativeInfinity, far = float.PositiveInfinity;
+                var half = c.LocalSize * 0.5f;
+                float[] os = { o.x, o.y, o.z }, ds = { d.x, d.y, d.z }, hs = { half.x, half.y, half.z };
+                for (int a = 0; a < 3 && near <= far; a++)
+                {
+                    if (Mathf.Abs(ds[a]) < 1e-9f) { if (Mathf.Abs(os[a]) > hs[a]) far = -1; continue; }
+                    float t1 = (-hs[a] - os[a]) / ds[a], t2 = (hs[a] - os[a]) / ds[a];
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                }
+                if (near > far || near < 0 || near > best) continue;
+                best = near;
+                hitInfo = new RaycastHit { collider = c, distance = near, point = origin + dir * near };
+            }
+            return hitInfo.collider != null;
         }
+
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0) =>
             Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
+
+        // Each fixed step: colliders overlapping where one is a trigger get OnTriggerEnter once,
+        // OnTriggerStay while they overlap and OnTriggerExit when they part, on both objects.
+        static void SendTriggers()
+        {
+            var all = Colliders();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < all.Count; i++)
+                for (int j = i + 1; j < all.Count; j++)
+                    if ((all[i].isTrigger || all[j].isTrigger) && all[i].gameObject != all[j].gameObject && Overlap(all[i].bounds, all[j].bounds))
+                        now.Add((all[i], all[j]));
+            foreach (var pair in now) Send(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var pair in touching.Where(p => !now.Contains(p) && p.Item1.Live && p.Item2.Live).ToList()) Send(pair, "OnTriggerExit");
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static bool Overlap(Bounds a, Bounds b)
+        {
+            var d = a.center - b.center; var s = (a.size + b.size) * 0.5f;
+            return Mathf.Abs(d.x) <= s.x && Mathf.Abs(d.y) <= s.y && Mathf.Abs(d.z) <= s.z;
+        }
+
+        static void Send((Collider a, Collider b) pair, string message)
+        {
+            foreach (var (self, other) in new[] { (pair.a, pair.b), (pair.b, pair.a) })
+                foreach (var script in self.gameObject.components.OfType<MonoBehaviour>().Where(m => m.awoken).ToList())
+                    if (!Engine.Send(script, message, other)) Engine.Send(script, message);
+        }
     }
 }
 
