@@ -34,6 +34,7 @@ public static class Parts
     {
         var g = new GameObject(name, components);
         g.transform.parent = parent;
+        g.transform.localPosition = Vector3.zero;
         return g;
     }
 

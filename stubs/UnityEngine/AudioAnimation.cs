@@ -24,14 +24,21 @@ namespace UnityEngine
         /// <summary>The clip of the last PlayOneShot (read by the host).</summary>
         public AudioClip lastOneShot { get; private set; }
 
+        // A playing clip runs in real time and stops at its end.
+        static AudioSource() => Engine.Animate += () =>
+        {
+            foreach (var a in Engine.Objects.ToList().SelectMany(g => g.components.OfType<AudioSource>()))
+                if (a.isPlaying && a.clip != null && (a.time += Engine.FrameTime) >= a.clip.length) { a.isPlaying = false; a.time = 0; }
+        };
+
         bool CanPlay()
         {
             if (isActiveAndEnabled) return true;
             Debug.LogWarning("Can not play a disabled audio source");
             return false;
         }
-        public void Play() { if (CanPlay()) { isPlaying = true; paused = false; } }
-        public void Stop() { isPlaying = paused = false; }
+        public void Play() { if (CanPlay()) { isPlaying = true; paused = false; time = 0; } }
+        public void Stop() { isPlaying = paused = false; time = 0; }
         public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
         public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
         public void PlayOneShot(AudioClip clip) { if (CanPlay()) lastOneShot = clip; }

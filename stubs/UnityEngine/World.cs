@@ -42,8 +42,8 @@ namespace UnityEngine
         /// <summary>The shader keywords switched on (read by the host).</summary>
         public readonly HashSet<string> keywords = new HashSet<string>();
         public Texture mainTexture { get; set; }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : Color.white;
+        public Color color { get => colors.TryGetValue("_Color", out var c) ? c : Color.white; set => SetColor("_Color", value); }
+        public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : default;
         public void SetColor(string name, Color value) => colors[name] = value;
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
         public void DisableKeyword(string keyword) => keywords.Remove(keyword);
@@ -72,6 +72,12 @@ namespace UnityEngine
 
     public class Collider : Component
     {
+        static Collider()
+        {
+            Engine.FixedStep += Physics.SendTriggers;
+            Engine.Cleared += Physics.touching.Clear;
+        }
+
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         internal virtual Vector3 LocalSize => Vector3.one;
@@ -94,12 +100,7 @@ namespace UnityEngine
 
     public class Physics
     {
-        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
-        static Physics()
-        {
-            Engine.FixedStep += SendTriggers;
-            Engine.Cleared += touching.Clear;
-        }
+        internal static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         static List<Collider> Colliders() => Engine.Objects.SelectMany(g => g.components.OfType<Collider>()).Where(c => c.Live).ToList();
 
@@ -138,7 +139,7 @@ namespace UnityEngine
 
         // Each fixed step: colliders overlapping where one is a trigger get OnTriggerEnter once,
         // OnTriggerStay while they overlap and OnTriggerExit when they part, on both objects.
-        static void SendTriggers()
+        internal static void SendTriggers()
         {
             var all = Colliders();
             var now = new HashSet<(Collider, Collider)>();
