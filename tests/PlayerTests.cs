@@ -48,18 +48,25 @@ public class PlayerTests : EngineTest
         Assert.False(player.playerText.enabled);
     }
 
-    [Fact]
-    public void PromptsFollowTheLanguage()
+    [Theory]
+    [InlineData(0, "Открыть", "Закрыть", "Использовать")]
+    [InlineData(1, "Open", "Close", "Use")]
+    public void EachPromptFollowsTheLanguage(int english, string open, string close, string use)
     {
+        PlayerPrefs.SetInt("english", english);
         var player = Build(() => { var p = PlayerScenes.Player(); PlayerScenes.Door(new Vector3(0, 0.8f, 2)); return p; });
-        Assert.Equal("Открыть", player.playerText.text);
-        GameObject.Find("Door").transform.position = new Vector3(0, 0.8f, -5);
+        Assert.Equal(open, player.playerText.text);
+        Tap("Use");
+        Assert.Equal(close, player.playerText.text);
+        GameObject.Find("DoorFrame").transform.position = new Vector3(0, 0.8f, -5);
         Engine.Build(() => PlayerScenes.Keypad(new Vector3(0, 0.8f, 2), player, PlayerScenes.Door(new Vector3(5, 0, 0)), 1234));
         Engine.Frame();
-        Assert.Equal("Использовать", player.playerText.text);
-        PlayerPrefs.SetInt("english", 1);
+        Assert.Equal(use, player.playerText.text);
+        GameObject.Find("Keypad").transform.position = new Vector3(0, 0.8f, -5);
+        Engine.Build(() => PlayerScenes.Switch(new Vector3(0, 0.8f, 2)));
+        player.playerText.text = "";
         Engine.Frame();
-        Assert.Equal("Use", player.playerText.text);
+        Assert.Equal(use, player.playerText.text);
     }
 
     [Fact]
@@ -222,6 +229,24 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
+    public void TheMonstersStationFollowsItsDistanceAndDirection()
+    {
+        var radio = RadioInHand(Build(PlayerScenes.Player));
+        var monster = Parts.Make("Monster_complete", null);
+        radio.objects[0] = monster;
+        monster.transform.position = radio.transform.position + new Vector3(0, 0, 10);
+        Engine.Frame();
+        float ahead = radio.radiostation[0].volume;
+        Assert.True(ahead > 0.15f);
+        monster.transform.position = radio.transform.position + new Vector3(0, 0, 20);
+        Engine.Frame();
+        Assert.True(radio.radiostation[0].volume < ahead);
+        monster.transform.position = radio.transform.position + new Vector3(0, 0, 40);
+        Engine.Frame();
+        Assert.Equal(0, radio.radiostation[0].volume);
+    }
+
+    [Fact]
     public void ARecordPlaysOnlyInsideItsSphere()
     {
         var player = Build(PlayerScenes.Player);
@@ -284,6 +309,7 @@ public class PlayerTests : EngineTest
         var (player, pad) = Build(() =>
         {
             var p = PlayerScenes.Player();
+            new GameObject("Stats").AddComponent<SteamStatsAndAchievements>();
             return (p, PlayerScenes.Keypad(new Vector3(0, 0.8f, 2), p, PlayerScenes.Door(new Vector3(5, 0, 0)), 1702));
         });
         Assert.False(pad.doorScriptOpen.doorEnable);
@@ -291,11 +317,16 @@ public class PlayerTests : EngineTest
         Assert.True(pad.enabled);
         Assert.False(player.GetComponent<FirstPersonController>().enabled);
         Assert.Contains("_EMISSION", pad.transform.GetChild(1).GetComponent<Renderer>().material.keywords);
+        Engine.Seconds(1);
+        Assert.True(Camera.main.transform.position.z > 1.3f);
         Tap("Submit");
         foreach (var step in "S S Submit S Submit W W W Submit".Split(' '))
             if (step == "Submit") Tap(step); else Tap(System.Enum.Parse<KeyCode>(step));
         Assert.True(pad.doorScriptOpen.doorEnable);
+        var stats = Object.FindObjectOfType<SteamStatsAndAchievements>();
+        Assert.Equal(1, typeof(SteamStatsAndAchievements).GetField("intAchive8", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(stats));
         Engine.Seconds(1.1f);
+        Assert.True(Camera.main.transform.position.z < 0.5f);
         Assert.False(pad.enabled);
         Assert.True(player.GetComponent<FirstPersonController>().enabled);
         Assert.False(pad.keypadCanvas.activeSelf);
