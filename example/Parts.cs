@@ -35,6 +35,7 @@ public static class Parts
         var g = new GameObject(name, components);
         g.transform.parent = parent;
         g.transform.localPosition = Vector3.zero;
+        g.transform.localRotation = Quaternion.identity;
         return g;
     }
 

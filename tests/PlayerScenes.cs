@@ -27,7 +27,6 @@ public static class PlayerScenes
     {
         var body = Parts.Make("Player", null, typeof(CharacterController), typeof(FirstPersonController));
         body.tag = "Player";
-        body.layer = 8;
         var view = Parts.Make("Camera", body.transform, typeof(Camera));
         view.tag = "MainCamera";
         view.transform.localPosition = new Vector3(0, 0.8f, 0);

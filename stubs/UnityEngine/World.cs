@@ -168,6 +168,7 @@ namespace UnityEngine
     }
 }
 
+// A flat, open floor at height 0: every path is the straight line to the floor point asked for.
 namespace UnityEngine.AI
 {
     public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
@@ -185,27 +186,66 @@ namespace UnityEngine.AI
 
     public class NavMesh
     {
+        internal static Vector3 Floor(Vector3 p) => new Vector3(p.x, 0, p.z);
+
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = default;
-            return false;
+            hit = new NavMeshHit { position = Floor(sourcePosition) };
+            return Mathf.Abs(sourcePosition.y) <= maxDistance;
         }
     }
 
     public class NavMeshAgent : Behaviour
     {
+        Vector3 target;
         public float speed { get; set; } = 3.5f;
         public float angularSpeed { get; set; } = 120;
         public float stoppingDistance { get; set; }
         public bool isStopped { get; set; }
-        public Vector3 destination { get; set; }
         public bool pathPending => false;
-        public bool hasPath => false;
-        public float remainingDistance => 0;
-        public Vector3 velocity => Vector3.zero;
+        public bool hasPath { get; private set; }
+        public Vector3 velocity { get; private set; }
         public NavMeshPath path { get; } = new NavMeshPath();
-        public bool SetDestination(Vector3 target) => false;
-        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path) => false;
-        public bool Warp(Vector3 newPosition) => false;
+        public Vector3 destination { get => target; set => SetDestination(value); }
+        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : Mathf.Infinity;
+
+        // Each frame an agent that is not stopped walks toward its destination at its speed and turns toward it.
+        static NavMeshAgent() => Engine.Animate += () =>
+        {
+            foreach (var a in Engine.Objects.ToList().SelectMany(g => g.components.OfType<NavMeshAgent>()))
+            {
+                a.velocity = Vector3.zero;
+                if (!a.isActiveAndEnabled || a.isStopped || !a.hasPath || a.remainingDistance <= a.stoppingDistance) continue;
+                var to = a.target - a.transform.position;
+                float step = Mathf.Min(a.speed * Time.deltaTime, to.magnitude);
+                a.velocity = to.normalized * a.speed;
+                a.transform.position += to.normalized * step;
+                var flat = new Vector3(to.x, 0, to.z);
+                float angle = Vector3.Angle(a.transform.forward, flat);
+                if (angle > 0.01f)
+                    a.transform.rotation = Quaternion.Slerp(a.transform.rotation, Quaternion.LookRotation(flat), Mathf.Min(1, a.angularSpeed * Time.deltaTime / angle));
+            }
+        };
+
+        public bool SetDestination(Vector3 target)
+        {
+            this.target = NavMesh.Floor(target);
+            hasPath = CalculatePath(this.target, path);
+            return true;
+        }
+
+        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
+        {
+            path.corners = new[] { transform.position, NavMesh.Floor(targetPosition) };
+            path.status = NavMeshPathStatus.PathComplete;
+            return true;
+        }
+
+        public bool Warp(Vector3 newPosition)
+        {
+            transform.position = NavMesh.Floor(newPosition);
+            hasPath = false;
+            return true;
+        }
     }
 }
