@@ -1,0 +1,203 @@
+// J8 level 1, J9 level 2 part 1, J10 level 2, J18 route hint.
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
+using Xunit;
+
+public abstract class StoryTest : EngineTest
+{
+    protected static T Level<T>(string scene, System.Func<T> build)
+    {
+        T made = default;
+        Engine.RegisterScene(scene, () => made = build());
+        Engine.LoadScene(scene);
+        Engine.Frames(2);
+        return made;
+    }
+
+    protected static void Use()
+    {
+        Engine.Press("Use"); Engine.Frame();
+        Engine.Release("Use"); Engine.Frame();
+    }
+
+    protected static Player ThePlayer => Object.FindObjectOfType<Player>();
+    protected static string Prompt(GameObject text) => text.GetComponent<Text>().text;
+    protected static int Achievement(int n) => (int)typeof(SteamStatsAndAchievements).GetField("intAchive" + n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+        .GetValue(Object.FindObjectOfType<SteamStatsAndAchievements>());
+
+    protected static void LookAt(string name)
+    {
+        StoryScenes.Face(ThePlayer, GameObject.Find(name));
+        Engine.Frame();
+    }
+}
+
+public class Level1Tests : StoryTest
+{
+    [Fact]
+    public void TheRadioTutorialFreesThePlayerAndEachStoryObjectDoesItsStep()
+    {
+        PlayerPrefs.SetInt("english", 1);
+        var level = Level("level1", StoryScenes.Level1);
+        var player = ThePlayer;
+        var radio = player.radio.GetComponent<Radio>();
+        Assert.False(player.enabled);
+        player.transform.position = new Vector3(0, 1, -55);
+        radio.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.True(level.CanvasTutorial_2.activeSelf && level.SecondTutorialCall2);
+        Assert.Equal(0, player.GetComponent<FirstPersonController>().m_WalkSpeed);
+        Engine.Seconds(9.5f);
+        Assert.True(level.Text3Tutorial_2.activeSelf);
+        radio.frequency = radio.radiostationfrequency[1];
+        player.transform.rotation = Quaternion.LookRotation(new Vector3(1, 1, 1));
+        player.transform.position += radio.objects[1].transform.position - (radio.transform.position + radio.transform.forward * 10);
+        Engine.Frame();
+        Assert.True(level.Text5Tutorial_2.activeSelf);
+        Use();
+        Assert.True(level.Tutorial2Accepted && level.ActivateFonar.activeSelf);
+        Engine.Seconds(0.4f);
+        Assert.True(player.enabled && player.flashlight.activeSelf);
+        Assert.Equal(3.25f, player.GetComponent<FirstPersonController>().m_WalkSpeed);
+
+        LookAt("FirstObject");
+        Assert.Equal("Turn on", Prompt(level.playerText));
+        Use();
+        Assert.True(GameObject.Find("FirstObjectUsed").GetComponent<AudioSource>().isPlaying);
+        Assert.Equal(1, Achievement(2));
+
+        LookAt("SecondObject");
+        Assert.Equal("Take", Prompt(level.playerText));
+        Use();
+        Assert.Equal(2, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.True(level.saveImage.activeSelf);
+        Assert.False(level.door.GetComponent<DoorScript>().closed);
+        Assert.Equal(1, PlayerPrefs.GetInt("Zapis"));
+
+        LookAt("ThirdObject");
+        Use();
+        Assert.Equal(3, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.True(level.sparks.activeSelf);
+
+        LookAt("SeventhObject");
+        Assert.Equal("Answer", Prompt(level.playerText));
+        Use();
+        Assert.True(level.TelephoneAnimation.GetComponent<Animator>().enabled);
+        Assert.Equal(1, Achievement(3));
+        Engine.Seconds(1.5f);
+        Assert.False(level.TelephoneAnimation.GetComponent<Animator>().enabled);
+
+        LookAt("FourthObject");
+        Assert.Equal("Open", Prompt(level.playerText));
+        Use();
+        Assert.True(level.explosion.GetComponent<Animator>().enabled && level.FifthObject.activeSelf);
+        Assert.Equal(1, Achievement(4));
+
+        LookAt("FifthObject");
+        Use();
+        Assert.True(level.Level1FinalAnimation.activeSelf);
+        Assert.False(player.enabled);
+        Assert.Equal(1, Achievement(9));
+        level.final.SetActive(true);
+        RunUntilScene("level0_2", 3);
+        Assert.Equal("", PlayerPrefs.GetString("PastObj", "x"));
+    }
+
+    [Fact]
+    public void TheFirstTutorialWantsTheTutorialStationThenUse()
+    {
+        var level = Level("level1", StoryScenes.Level1);
+        var player = ThePlayer;
+        var radio = player.radio.GetComponent<Radio>();
+        player.transform.position = level.TutorialSphere.transform.position;
+        Engine.Frame();
+        Assert.True(level.FirstTutorialCall && level.Text1Tutorial_1.activeSelf);
+        Engine.Seconds(9.5f);
+        Assert.True(level.Text2Tutorial_1.activeSelf);
+        radio.gameObject.SetActive(true);
+        Engine.Frame();
+        Assert.True(level.Text3Tutorial_1.activeSelf);
+        Use();
+        Assert.False(level.TutorialAccepted);
+        radio.frequency = 8;
+        Use();
+        Assert.True(level.TutorialAccepted);
+        Assert.False(level.CanvasTutorial_1.activeSelf);
+        Assert.Equal(5.2f, player.GetComponent<FirstPersonController>().m_RunSpeed);
+    }
+
+    [Theory]
+    [InlineData(1, 158.49f, false)]
+    [InlineData(2, 142.293f, false)]
+    [InlineData(3, 145.108f, true)]
+    public void SavedProgressIsRestored(int progress, float x, bool sparks)
+    {
+        PlayerPrefs.SetInt("NoiseMain", progress);
+        PlayerPrefs.SetInt("KeysForTelephone", 1);
+        var level = Level("level1", StoryScenes.Level1);
+        Assert.Equal(x, ThePlayer.transform.position.x, 2);
+        Assert.True(ThePlayer.enabled && level.Radio.activeSelf);
+        Assert.Null(GameObject.Find("Intro"));
+        Assert.Null(GameObject.Find("SixthObject"));
+        Assert.False(level.door2.GetComponent<DoorScript>().closed);
+        Assert.Equal(progress > 1, GameObject.Find("SecondObject") == null);
+        Assert.Equal(progress > 1, !level.door.GetComponent<DoorScript>().closed);
+        Assert.Equal(sparks, level.sparks.activeSelf);
+    }
+
+    [Fact]
+    public void PromptsAreRussianAndUseWaitsWhilePaused()
+    {
+        PlayerPrefs.SetInt("NoiseMain", 1);
+        var level = Level("level1", StoryScenes.Level1);
+        LookAt("SecondObject");
+        Assert.Equal("Взять", Prompt(level.playerText));
+        Time.timeScale = 0;
+        Use();
+        Assert.NotNull(GameObject.Find("SecondObject"));
+        Time.timeScale = 1;
+        LookAt("SixthObject");
+        Use();
+        Assert.False(level.door2.GetComponent<DoorScript>().closed);
+    }
+
+    [Fact]
+    public void TheObjectiveAdvancesAndIsSavedAndRestored()
+    {
+        PlayerPrefs.SetInt("NoiseMain", 1);
+        var level = Level("level1", StoryScenes.Level1);
+        var objective = level.GetComponent<MainObjectSwitch>();
+        var radio = level.Radio.GetComponent<Radio>();
+        Assert.Equal("FirstObject", radio.objects[1].name);
+        objective.NextMainObject(GameObject.Find("ThirdObject"));
+        Assert.Equal("0,2", objective.SavePastObjStr());
+        objective.NextMainObject(GameObject.Find("FirstObject"));
+        Assert.Equal("0,2,1", objective.SavePastObjStr());
+        Assert.Equal("SecondObject", radio.objects[1].name);
+        Assert.InRange(radio.radiostationfrequency[1], 2, 18);
+        objective.NextMainObject();
+        Assert.Equal("FourthObject", radio.objects[1].name);
+
+        LookAt("SecondObject");
+        Use();
+        Assert.Equal("0,2,1,3", PlayerPrefs.GetString("PastObj"));
+        var restored = Level("level1", StoryScenes.Level1).GetComponent<MainObjectSwitch>();
+        Assert.Equal("0,2,1,3", restored.SavePastObjStr());
+        Assert.Equal("FourthObject", GameObject.Find("MainScript").GetComponent<FirstLevelMainScript>().Radio.GetComponent<Radio>().objects[1].name);
+    }
+
+    [Fact]
+    public void NatureIsQuieterInside()
+    {
+        var level = Level("level1", StoryScenes.Level1);
+        level.Nature_sound.Play();
+        ThePlayer.transform.position = new Vector3(0, 1, -90);
+        Engine.Frames(2);
+        Assert.Equal(0.1f, level.Nature_sound.volume);
+        ThePlayer.transform.position = new Vector3(0, 1, -120);
+        Engine.Frames(2);
+        Assert.Equal(1, level.Nature_sound.volume);
+    }
+}
