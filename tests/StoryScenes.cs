@@ -123,6 +123,7 @@ public static class StoryScenes
         level.KeyPad = PlayerScenes.Keypad(new Vector3(-30, 1, 0), player, PlayerScenes.Door(new Vector3(-30, 0, 5)), 1234).gameObject;
         level.KeyPad.transform.parent = level.KeyPad.GetComponent<KeypadScript>().doorScriptOpen.transform;
         level.gapAnimation = Anim("GapAnimation");
+        level.keys = Anim("Keys");
         level.TalkingAboutMonsterAnim = Anim("TalkingAboutMonster");
         level.RecordWithUSSR = Anim("RecordWithUSSR");
         level.USSRWow = Anim("USSRWow");

@@ -201,3 +201,123 @@ public class Level1Tests : StoryTest
         Assert.Equal(1, level.Nature_sound.volume);
     }
 }
+
+public class Level2Part1Tests : StoryTest
+{
+    static void Wheel(float amount)
+    {
+        Engine.SetAxis("Mouse ScrollWheel", amount);
+        Engine.Frame();
+        Engine.SetAxis("Mouse ScrollWheel", 0);
+    }
+
+    [Fact]
+    public void TheStandsTheControlPanelAndObject7LeadToTheEnd()
+    {
+        PlayerPrefs.SetInt("english", 1);
+        var level = Level("level2part1", StoryScenes.Level2Part1);
+        Assert.Equal(5, PlayerPrefs.GetInt("NoiseMain"));
+
+        var player = ThePlayer;
+        LookAt("Object1");
+        Assert.Equal("Use", Prompt(level.playerText.gameObject));
+        Use();
+        Assert.True(level.camera1.activeSelf);
+        Assert.False(player.gameObject.activeSelf);
+        Wheel(4);
+        Assert.Equal(6, level.frequency1);
+        Assert.Equal(1, level.radiostation2.volume);
+        Assert.Equal(0, level.noise.volume);
+        Use();
+        Assert.False(level.camera1.activeSelf);
+        Assert.True(player.gameObject.activeSelf);
+        Assert.False(level.gapAnimation.GetComponent<Animator>().enabled);
+        level.frequency3 = 7; level.frequency4 = 7;
+        Engine.Frame();
+        Assert.True(level.gapAnimation.GetComponent<Animator>().enabled);
+
+        LookAt("Object7");
+        Assert.Equal("No electricity", Prompt(level.playerText.gameObject));
+        foreach (var panel in new[] { level.RandomContollPasworld1, level.RandomContollPasworld2, level.RandomContollPasworld3 })
+        {
+            StoryScenes.Face(ThePlayer, level.ListOfControlPanels[panel]);
+            Engine.Frame();
+            Use();
+            Assert.Equal(Color.white, level.ListOfLapsToActivate[panel].GetComponent<Renderer>().material.GetColor("_EmissionColor"));
+        }
+        Assert.Equal(3, level.LevelOfContollPanel);
+        Assert.True(GameObject.Find("ControlPanels").GetComponent<AudioSource>().isPlaying);
+        LookAt("Object7");
+        Use();
+        Assert.True(level.object7.GetComponent<Animator>().enabled);
+        Assert.Equal("Object7Used", level.object7.name);
+
+        level.TalkingAboutMonsterAnim.GetComponent<Animator>().enabled = true;
+        LookAt("Object6");
+        Assert.Equal("Open", Prompt(level.playerText.gameObject));
+        Use();
+        Assert.True(level.Level2FinalAnimation.activeSelf);
+        Assert.False(ThePlayer.enabled);
+        RunUntilScene("level2", 3);
+    }
+
+    [Fact]
+    public void AWrongPanelPressResetsTheSequence()
+    {
+        var level = Level("level2part1", StoryScenes.Level2Part1);
+        StoryScenes.Face(ThePlayer, level.ListOfControlPanels[level.RandomContollPasworld1]);
+        Engine.Frame();
+        Use();
+        Assert.Equal(1, level.LevelOfContollPanel);
+        StoryScenes.Face(ThePlayer, level.ListOfControlPanels[level.RandomContollPasworld3]);
+        Engine.Frame();
+        Use();
+        Assert.Equal(0, level.LevelOfContollPanel);
+        Assert.Equal(new Color(0, 0, 0), level.ListOfLapsToActivate[level.RandomContollPasworld1].GetComponent<Renderer>().material.GetColor("_EmissionColor"));
+    }
+
+    [Fact]
+    public void KeysUnlockTheDoorAndTheRecordGivesAchievementFive()
+    {
+        var level = Level("level2part1", StoryScenes.Level2Part1);
+        LookAt("Object5");
+        Assert.Equal("Взять ключи", Prompt(level.playerText.gameObject));
+        Use();
+        Assert.False(level.door.GetComponent<DoorScript>().closed);
+        Assert.True(level.keys.GetComponent<AudioSource>().isPlaying);
+        level.RecordWithUSSR.GetComponent<Animator>().enabled = true;
+        Engine.Seconds(1.2f);
+        Assert.True(level.USSRWowBool && level.USSRWow.GetComponent<Animator>().enabled);
+        Assert.Equal(1, Achievement(5));
+        level.SaveGame("NoiseMain", 5);
+        Assert.Equal(1, PlayerPrefs.GetInt("Future"));
+    }
+
+    [Fact]
+    public void TheMonsterTriggerSavesProgressSix()
+    {
+        Level("level2part1", StoryScenes.Level2Part1);
+        ThePlayer.transform.position = new Vector3(0, 1, -30);
+        Engine.Frames(2);
+        Assert.Equal(6, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.True(GameObject.Find("MonsterAppears").GetComponent<Animator>().enabled);
+        Assert.Null(GameObject.Find("TriggerForMonster"));
+        Assert.Null(GameObject.Find("Intro"));
+    }
+
+    [Fact]
+    public void SavesRestoreTheCodeDoorTheFutureAndTheStateAfterTheMonster()
+    {
+        PlayerPrefs.SetInt("NoiseMain", 6);
+        PlayerPrefs.SetInt("CodeDoor1", 1);
+        PlayerPrefs.SetInt("Future", 1);
+        var level = Level("level2part1", StoryScenes.Level2Part1);
+        Assert.Equal(6, PlayerPrefs.GetInt("NoiseMain"));
+        var door = level.KeyPad.transform.parent.GetComponent<DoorScript>();
+        Assert.True(door.doorEnable && !door.closed);
+        Assert.True(level.USSRWowBool);
+        Assert.Equal("object7used", level.object7.name);
+        Assert.Equal(66.988f, ThePlayer.transform.position.x, 2);
+        Assert.Null(GameObject.Find("Intro"));
+    }
+}
