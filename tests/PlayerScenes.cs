@@ -108,7 +108,7 @@ public static class PlayerScenes
         var lamp = Parts.Make("Lamp", null, typeof(Renderer));
         lamp.GetComponent<Renderer>().material.mainTexture = new Texture2D { name = "metal" };
         lever.pointLights = new[] { Parts.Make("Point light", lamp.transform).AddComponent<Light>() };
-        lever.pointTargets = new System.Collections.Generic.List<Transform>();
+        lever.pointTargets = new System.Collections.Generic.List<Transform> { lamp.transform };
         return lever;
     }
 }

@@ -321,3 +321,170 @@ public class Level2Part1Tests : StoryTest
         Assert.Null(GameObject.Find("Intro"));
     }
 }
+
+public class Level2Tests : StoryTest
+{
+    static MoveNavMesh Monster => GameObject.Find("Monster").GetComponent<MoveNavMesh>();
+
+    [Fact]
+    public void SwitchesCountLightsUntilTheOverloadEndsTheLevel()
+    {
+        PlayerPrefs.SetInt("english", 1);
+        var level = Level("level2", StoryScenes.Level2);
+        var count = level.Player.GetComponent<CountLightOn>();
+        Assert.Equal(7, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.Equal("Lights on:", count.questText.text.Split(' ').Take(2).Aggregate((a, b) => a + " " + b));
+        foreach (var name in new[] { "Switch0", "Switch1" })
+        {
+            LookAt(name);
+            Use();
+        }
+        Assert.Equal(2, count.LightOn);
+        Assert.True(GameObject.Find("Switch1").GetComponent<TriggerLight>().pointLights[0].enabled);
+        Assert.Contains("_EMISSION", GameObject.Find("Switch1").GetComponent<TriggerLight>().pointLights[0].transform.parent.GetComponent<Renderer>().material.keywords);
+        LookAt("Switch2");
+        Use();
+        Assert.True(count.overloaded);
+        Assert.All(new[] { "Switch0", "Switch1", "Switch2" }, n => Assert.False(GameObject.Find(n).GetComponent<TriggerLight>().pointLights[0].enabled));
+        Assert.False(count.StatLight.GetComponentInChildren<Light>().enabled);
+        Engine.Seconds(0.4f);
+        Assert.False(count.enabled);
+        Assert.True(level.EndOfLevel2Animation.GetComponent<Animator>().enabled && level.LightsOFFAnim.GetComponent<Animator>().enabled);
+
+        level.EndOfLevel2Animation2.GetComponent<Animator>().enabled = true;
+        Engine.Seconds(1.3f);
+        Assert.Equal(1, Achievement(10));
+        RunUntilScene("Menu", 3);
+    }
+
+    [Fact]
+    public void TheBreachCaptureNeedsTheCreatureInside()
+    {
+        var level = Level("level2", StoryScenes.Level2);
+        var player = ThePlayer;
+        LookAt("Object1");
+        Assert.Equal("Существо должно быть внутри разрыва", level.playerText.text);
+        Use();
+        Assert.True(player.gameObject.activeSelf);
+        Monster.GetComponent<UnityEngine.AI.NavMeshAgent>().Warp(level.gap.transform.position);
+        Engine.Frame();
+        Assert.Equal("Использовать", level.playerText.text);
+        Use();
+        Assert.False(player.gameObject.activeSelf || level.monster.activeSelf);
+        Assert.True(level.monsterInGapAnimation.GetComponent<Animator>().enabled);
+        Engine.Seconds(1.3f);
+        Assert.Equal(8, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.True(level.Zastavka.activeSelf);
+        Assert.False(level.gap.activeSelf);
+    }
+
+    [Fact]
+    public void TheCutsceneWaypointsLightInTurn()
+    {
+        var level = Level("level2", StoryScenes.Level2);
+        level.Zastavka.SetActive(true);
+        for (int i = 1; i <= 5; i++)
+        {
+            var point = GameObject.Find("Point" + i);
+            level.Player2.transform.position = point.transform.position;
+            Engine.Seconds(0.4f);
+            Assert.True(point.GetComponent<Light>().enabled);
+        }
+        Assert.False(level.Zastavka.activeSelf);
+        Assert.True(level.playerOnFloorAnimation.GetComponent<Animator>().enabled);
+        Engine.Seconds(1.3f);
+        Assert.Equal(9, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.True(level.PlayerTryedToCatchMonster);
+    }
+
+    [Fact]
+    public void TheCodeTerminalNeedsTheCreatureAwayAndLowLight()
+    {
+        PlayerPrefs.SetInt("NoiseMain", 9);
+        var level = Level("level2", StoryScenes.Level2);
+        LookAt("Object3");
+        Assert.Equal("Ввести код", level.playerText.text);
+        Monster.moveMod = 0;
+        Engine.Frame();
+        Assert.Equal("Нельзя использовать, существо рядом", level.playerText.text);
+        Monster.moveMod = 1;
+        Use();
+        Assert.Equal(10, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.False(level.monster.activeSelf);
+        Assert.True(level.ExitRoomTryingCode.GetComponent<Animator>().enabled);
+        Engine.Seconds(1.3f);
+        Assert.True(level.monster.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(7, 0, true)]
+    [InlineData(8, 0, false)]
+    [InlineData(9, 97.551f, true)]
+    [InlineData(10, 55.759f, true)]
+    public void SavedProgressIsRestored(int progress, float x, bool playerActive)
+    {
+        PlayerPrefs.SetInt("NoiseMain", progress);
+        PlayerPrefs.SetInt("CodeDoor2", 1);
+        PlayerPrefs.SetInt("Switch1", 1);
+        var level = Level("level2", StoryScenes.Level2);
+        Assert.Equal(progress, PlayerPrefs.GetInt("NoiseMain"));
+        Assert.Equal(playerActive, level.Player.activeSelf);
+        Assert.Equal(x, level.Player.transform.position.x, 2);
+        Assert.False(level.KeyPad.transform.parent.GetComponent<DoorScript>().closed);
+        Assert.Equal(progress >= 8, GameObject.Find("Switch1").GetComponent<TriggerLight>().pointLights[0].enabled);
+        Assert.Equal(progress >= 8, !level.gap.activeSelf);
+        Assert.Equal(progress == 10, GameObject.Find("Object3Used") != null);
+    }
+
+    [Fact]
+    public void TheAttackTriggerPlacesAndWakesTheMonster()
+    {
+        var level = Level("level2", StoryScenes.Level2);
+        level.monster.SetActive(false);
+        ThePlayer.transform.position = new Vector3(0, 1, -40);
+        Engine.Frames(2);
+        Assert.True(level.monster.activeSelf);
+        Assert.Equal(new Vector3(5, 0, -45), level.monster.transform.position);
+        Assert.Null(GameObject.Find("AttackTrigger"));
+    }
+}
+
+public class RouteHintTests : StoryTest
+{
+    [Fact]
+    public void ACheckpointSetsTheTargetAndHoldingVFadesTheLineInAndOut()
+    {
+        FindPathToTarget route = null;
+        GameObject player = null;
+        Level("level1", () =>
+        {
+            player = Parts.Make("Player", null);
+            route = Parts.Make("Route", player.transform, typeof(LineRenderer), typeof(UnityEngine.AI.NavMeshAgent)).AddComponent<FindPathToTarget>();
+            route.ThislineRenderer = route.GetComponent<LineRenderer>();
+            route.NMAT = route.GetComponent<UnityEngine.AI.NavMeshAgent>();
+            route.GetComponent<LineRenderer>().material.SetColor("_EmissionColor", Color.red);
+            route.TargetsToChack = new System.Collections.Generic.List<GameObject> { Parts.Make("Target0", null), Parts.Make("Target1", null) };
+            route.TargetsToChack[1].transform.position = new Vector3(0, 0, 20);
+            var check = Parts.Make("Check", null).AddComponent<DistanceToPlayerChack>();
+            check.PlayerG = player;
+            check.ActivateThis = 1;
+            check.transform.position = new Vector3(0, 0, 10);
+            return route;
+        });
+        var material = route.GetComponent<LineRenderer>().material;
+        Assert.Null(route.TargetToFallowTarget);
+        Assert.Equal(new Color(0, 0, 0, 0), material.GetColor("_EmissionColor"));
+        player.transform.position = new Vector3(0, 0, 8);
+        Engine.Frames(2);
+        Assert.Equal("Target1", route.TargetToFallowTarget.name);
+        Assert.Equal(new Vector3(0, 1, 20), route.ThislineRenderer.positions.Last());
+        Engine.Press(KeyCode.V);
+        Engine.Seconds(0.5f);
+        Assert.InRange(material.GetColor("_EmissionColor").r, 0.4f, 0.6f);
+        Engine.Seconds(0.6f);
+        Assert.Equal(Color.red, material.GetColor("_EmissionColor"));
+        Engine.Release(KeyCode.V);
+        Engine.Seconds(1.1f);
+        Assert.True(material.GetColor("_EmissionColor").r < 0.01f);
+    }
+}
