@@ -20,7 +20,7 @@ namespace UnityEngine
         static float fixedTime;
         internal static readonly HashSet<object> held = new HashSet<object>(), down = new HashSet<object>(), up = new HashSet<object>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        internal static event Action FixedStep, Animate, Cleared;
+        internal static event Action FixedStep, Animate, Cleared, BeforeGUI;
 
         /// <summary>Unscaled seconds that one frame lasts.</summary>
         public static float FrameTime = 0.02f;
@@ -112,6 +112,7 @@ namespace UnityEngine
             RunCoroutines();
             Animate?.Invoke();
             SendAll("LateUpdate");
+            BeforeGUI?.Invoke();
             SendAll("OnGUI");
             EndOfFrame();
         }

@@ -1,5 +1,8 @@
-// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout) and for WWW. Nothing is drawn
-// yet and no request is sent: labels vanish, buttons are never clicked and a download never ends.
+// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout) and for WWW. Nothing is drawn:
+// each OnGUI pass keeps the lines it laid out for the host to read, and a button the host clicked
+// answers true in the next pass. WWW does not send its request yet, so a download never ends.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class GUI
@@ -9,8 +12,23 @@ namespace UnityEngine
 
     public class GUILayout
     {
-        public static void Label(string text) { }
-        public static bool Button(string text) => false;
+        static string clicked;
+        /// <summary>The labels and buttons of the last OnGUI pass (read by the host).</summary>
+        public static readonly List<string> Lines = new List<string>();
+
+        static GUILayout() => Engine.BeforeGUI += () => { Lines.Clear(); };
+
+        /// <summary>The host clicks the button with this text in the next OnGUI pass.</summary>
+        public static void Click(string text) => clicked = text;
+
+        public static void Label(string text) => Lines.Add(text);
+        public static bool Button(string text)
+        {
+            Lines.Add(text);
+            if (clicked != text) return false;
+            clicked = null;
+            return true;
+        }
         public static void BeginArea(Rect screenRect) { }
         public static void EndArea() { }
     }
