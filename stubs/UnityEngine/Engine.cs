@@ -80,6 +80,9 @@ namespace UnityEngine
         public static void Release(KeyCode key) { held.Remove(key); up.Add(key); }
         public static void SetAxis(string axis, float value) => axes[axis] = value;
 
+        /// <summary>The application loses or regains focus: OnApplicationPause reaches the scripts.</summary>
+        public static void Pause(bool paused) => SendToAll("OnApplicationPause", paused);
+
         /// <summary>A click on a UI button: its listeners run when it is active and interactable.</summary>
         public static void Click(UI.Button button)
         {
