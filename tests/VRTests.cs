@@ -13,7 +13,7 @@ public class VRTests : EngineTest
     static VRCameraScript Rig => GameObject.Find("VRTurnOnOff").GetComponent<VRCameraScript>();
 
     /// <summary>The VR rig beside a scene: the flat camera, the VR cameras under a tracked parent, the canvases, the device manager.</summary>
-    static void AddRig()
+    public static void AddRig()
     {
         var rig = Parts.Make("VRTurnOnOff", null).AddComponent<VRCameraScript>();
         rig.camera = Parts.Make("Camera", null, typeof(Camera), typeof(FirstPersonController));

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout) and for WWW. Nothing is drawn:
 // each OnGUI pass keeps the lines it laid out for the host to read, and a button the host clicked
-// answers true in the next pass. WWW does not send its request yet, so a download never ends.
+// answers true in the next pass. WWW sends a real HTTP GET (through the proxy that .NET's
+// HttpClient.DefaultProxy names, a host setting); on failure its text is empty.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -35,9 +36,17 @@ namespace UnityEngine
 
     public class WWW : YieldInstruction
     {
-        public WWW(string url) { }
-        public string text => "";
-        public bool isDone => false;
+        readonly System.Threading.Tasks.Task<string> download;
+
+        public WWW(string url)
+        {
+            var client = new System.Net.Http.HttpClient { Timeout = System.TimeSpan.FromSeconds(10) };
+            download = client.GetStringAsync(url);
+            download.ContinueWith(_ => client.Dispose());
+        }
+
+        public string text => download.IsCompletedSuccessfully ? download.Result : "";
+        public bool isDone => download.IsCompleted;
         internal override bool Ready => isDone;
     }
 }

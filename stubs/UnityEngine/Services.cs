@@ -83,7 +83,15 @@ namespace UnityEngine
             Engine.HasQuit = true;
         }
 
-        public static void OpenURL(string url) { }
+        /// <summary>The last address opened (read by the host): there is no browser, so it is logged and kept.</summary>
+        public static string openedURL { get; private set; }
+        static Application() => Engine.Cleared += () => openedURL = null;
+
+        public static void OpenURL(string url)
+        {
+            openedURL = url;
+            Debug.Log("OpenURL: " + url);
+        }
     }
 
     public class Debug
