@@ -200,7 +200,6 @@ namespace UnityEngine
                 pendingLoad = null;
                 LoadScene(name);
                 op.isDone = true;
-                op.progress = 1;
             }
             down.Clear(); up.Clear();
             Time.renderedFrameCount++;

@@ -120,13 +120,12 @@ namespace UnityEngine
 
     public class Resources
     {
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true };
     }
 
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress { get; internal set; }
         internal override bool Ready => isDone;
     }
 
@@ -182,9 +181,9 @@ namespace UnityEngine
         /// <summary>The display's modes, smallest first (a host setting).</summary>
         public static Resolution[] resolutions { get; set; } =
         {
-            new Resolution { width = 1024, height = 576, refreshRate = 60 },
-            new Resolution { width = 1280, height = 720, refreshRate = 60 },
-            new Resolution { width = 1920, height = 1080, refreshRate = 60 },
+            new Resolution { width = 1024, height = 576 },
+            new Resolution { width = 1280, height = 720 },
+            new Resolution { width = 1920, height = 1080 },
         };
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
