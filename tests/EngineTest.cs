@@ -28,6 +28,22 @@ public abstract class EngineTest : IDisposable
         Engine.Frames(2);
     }
 
+    protected static void Tap(string button)
+    {
+        Engine.Press(button); Engine.Frame();
+        Engine.Release(button); Engine.Frame();
+    }
+
+    protected static void Tap(KeyCode key)
+    {
+        Engine.Press(key); Engine.Frame();
+        Engine.Release(key); Engine.Frame();
+    }
+
+    /// <summary>The milestone the stats object holds for an achievement number (set through ChangeAchive).</summary>
+    protected static int Achievement(int n) => (int)typeof(SteamStatsAndAchievements).GetField("intAchive" + n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+        .GetValue(UnityEngine.Object.FindObjectOfType<SteamStatsAndAchievements>());
+
     protected static void Click(string button) => Engine.Click(GameObject.Find(button).GetComponent<Button>());
 
     /// <summary>Runs frames until the scene is active, for at most the given game time.</summary>

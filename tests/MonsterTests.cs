@@ -18,8 +18,6 @@ public class MonsterTests : EngineTest
     }
 
     static ActionManager Actions(MoveNavMesh monster) => monster.GetComponent<ActionManager>();
-    static int Achievement(int n) => (int)typeof(SteamStatsAndAchievements).GetField("intAchive" + n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-        .GetValue(Object.FindObjectOfType<SteamStatsAndAchievements>());
 
     [Fact]
     public void AnAttackKillsThePlayerAndTheDefeatScreenFollows()

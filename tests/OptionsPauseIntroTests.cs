@@ -136,7 +136,7 @@ public class OptionsTests : EngineTest
         Engine.RegisterScene("level1", LevelScenes.Pause);
         Load("level1");
         var pause = PauseMenu.Instance;
-        Engine.Press("Cancel"); Engine.Frame(); Engine.Release("Cancel"); Engine.Frame();
+        Tap("Cancel");
         pause.Options();
         Assert.True(pause.OptionsGO.activeSelf);
         Options.SaveOptions();
@@ -160,11 +160,7 @@ public class PauseTests : EngineTest
 {
     static PauseMenu Pause => PauseMenu.Instance;
 
-    static void Cancel()
-    {
-        Engine.Press("Cancel"); Engine.Frame();
-        Engine.Release("Cancel"); Engine.Frame();
-    }
+    static void Cancel() => Tap("Cancel");
 
     static AudioSource Music => GameObject.Find("Music").GetComponent<AudioSource>();
 
@@ -295,11 +291,10 @@ public class IntroTests : EngineTest
     {
         Engine.RegisterScene("level0", LevelScenes.Intro);
         Load("level0");
-        var stats = Object.FindObjectOfType<SteamStatsAndAchievements>();
         Engine.Seconds(29);
         Assert.Equal("level0", Engine.ActiveScene);
         Engine.Seconds(1.1f);
-        Assert.Equal(1, typeof(SteamStatsAndAchievements).GetField("intAchive1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(stats));
+        Assert.Equal(1, Achievement(1));
         Assert.False(Intro.enabled);
         RunUntilScene("level1", 2);
     }

@@ -16,18 +16,6 @@ public class PlayerTests : EngineTest
         return made;
     }
 
-    static void Tap(string button)
-    {
-        Engine.Press(button); Engine.Frame();
-        Engine.Release(button); Engine.Frame();
-    }
-
-    static void Tap(KeyCode key)
-    {
-        Engine.Press(key); Engine.Frame();
-        Engine.Release(key); Engine.Frame();
-    }
-
     [Fact]
     public void LookingAtADoorShowsItsPromptAndUseOpensIt()
     {
@@ -323,8 +311,7 @@ public class PlayerTests : EngineTest
         foreach (var step in "S S Submit S Submit W W W Submit".Split(' '))
             if (step == "Submit") Tap(step); else Tap(System.Enum.Parse<KeyCode>(step));
         Assert.True(pad.doorScriptOpen.doorEnable);
-        var stats = Object.FindObjectOfType<SteamStatsAndAchievements>();
-        Assert.Equal(1, typeof(SteamStatsAndAchievements).GetField("intAchive8", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(stats));
+        Assert.Equal(1, Achievement(8));
         Engine.Seconds(1.1f);
         Assert.True(Camera.main.transform.position.z < 0.5f);
         Assert.False(pad.enabled);

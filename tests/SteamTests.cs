@@ -66,7 +66,7 @@ public class SteamTests : EngineTest
         Assert.Equal(1, Count("StoreStats - some failed to validate"));
         Assert.Equal(3, SteamClient.StoredStat("Stats_Deaths"));
         Assert.True(SteamClient.Unlocked("ACH_Suicide"));
-        Assert.Equal(3, (int)typeof(SteamStatsAndAchievements).GetField("intAchive7", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Stats));
+        Assert.Equal(3, Achievement(7));
     }
 
     [Fact]

@@ -16,16 +16,10 @@ public abstract class StoryTest : EngineTest
         return made;
     }
 
-    protected static void Use()
-    {
-        Engine.Press("Use"); Engine.Frame();
-        Engine.Release("Use"); Engine.Frame();
-    }
+    protected static void Use() => Tap("Use");
 
     protected static Player ThePlayer => Object.FindObjectOfType<Player>();
     protected static string Prompt(GameObject text) => text.GetComponent<Text>().text;
-    protected static int Achievement(int n) => (int)typeof(SteamStatsAndAchievements).GetField("intAchive" + n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-        .GetValue(Object.FindObjectOfType<SteamStatsAndAchievements>());
 
     protected static void LookAt(string name)
     {

@@ -40,8 +40,6 @@ public class VRTests : EngineTest
         Load(name);
     }
 
-    static void Tap(string button) { Engine.Press(button); Engine.Frame(); Engine.Release(button); Engine.Frame(); }
-
     [Fact]
     public void VRModeInTheMenuSwitchesCamerasAndCanvases()
     {
@@ -89,7 +87,7 @@ public class VRTests : EngineTest
         Engine.Frame();
         Assert.Equal(330, rig.VRCamera.transform.parent.eulerAngles.y, 1);
         Assert.Equal(new Vector3(0, 0, -1), rig.VRCamera.transform.parent.position);
-        Engine.Press(KeyCode.R); Engine.Frame(); Engine.Release(KeyCode.R); Engine.Frame();
+        Tap(KeyCode.R);
         Assert.Equal(Vector3.zero, rig.VRCamera.transform.parent.position);
         InputTracking.MoveHead(Quaternion.identity, new Vector3(0, 0, 3));
         Engine.Pause(true);
