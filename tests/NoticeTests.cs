@@ -22,22 +22,27 @@ public sealed class ConfigResponder : IDisposable
         HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
         new Thread(() =>
         {
-            try
+            while (true)
             {
-                while (true)
-                    using (var client = listener.AcceptTcpClient())
+                TcpClient client;
+                try { client = listener.AcceptTcpClient(); }
+                catch (Exception) { return; }
+                try
+                {
+                    using (client)
                     {
                         var stream = client.GetStream();
                         var request = new StringBuilder();
                         var buffer = new byte[4096];
-                        while (!request.ToString().Contains("\r\n\r\n")) request.Append(Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length)));
+                        for (int read; !request.ToString().Contains("\r\n\r\n") && (read = stream.Read(buffer, 0, buffer.Length)) > 0;)
+                            request.Append(Encoding.ASCII.GetString(buffer, 0, read));
                         var content = Encoding.UTF8.GetBytes(body ?? "");
                         var head = Encoding.ASCII.GetBytes($"HTTP/1.1 {(body == null ? "404 Not Found" : "200 OK")}\r\nContent-Length: {content.Length}\r\nConnection: close\r\n\r\n");
                         stream.Write(head); stream.Write(content);
                     }
+                }
+                catch (Exception) { }
             }
-            catch (SocketException) { }
-            catch (ObjectDisposedException) { }
         }) { IsBackground = true }.Start();
     }
 
