@@ -653,7 +653,7 @@ public class bl_AllOptions : MonoBehaviour
     {
         if (shadowProjection)
         {
-            shadowProjection = true;
+            shadowProjection = false;
             QualitySettings.shadowProjection = ShadowProjection.CloseFit;
             ShadowProjectionText.text = ShadowProjection.CloseFit.ToString().ToUpper();
             PlayerPrefs.SetInt("ShadowProjection", 0);

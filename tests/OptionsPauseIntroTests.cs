@@ -96,8 +96,8 @@ public class OptionsTests : EngineTest
         Options.PauseSound(true);
         Assert.True(AudioListener.pause);
         Assert.Equal(0, PlayerPrefs.GetInt("MusicOn", 1));
-        Options.ShadowProjectionType(true);
-        Assert.Equal(ShadowProjection.StableFit, QualitySettings.shadowProjection);
+        var presses = Enumerable.Range(0, 3).Select(_ => { Options.ShadowProjectionType(true); return (QualitySettings.shadowProjection, PlayerPrefs.GetInt("ShadowProjection")); });
+        Assert.Equal(new[] { (ShadowProjection.StableFit, 1), (ShadowProjection.CloseFit, 0), (ShadowProjection.StableFit, 1) }, presses.ToArray());
     }
 
     [Fact]
