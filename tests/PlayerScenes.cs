@@ -19,6 +19,7 @@ public static class PlayerScenes
     {
         var animator = g.AddComponent<Animator>();
         animator.Play("Idie");
+        animator.NextStates["Start"] = "Idie";
         return animator;
     }
 

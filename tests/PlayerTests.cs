@@ -98,7 +98,7 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
-    public void RecordsFallSilentWhenTheFlashlightComesOut()
+    public void RecordsFallSilentWhenTheFlashlightComesOutAndItLightsOnceItsClipEnds()
     {
         var player = Build(PlayerScenes.Player);
         var record = GameObject.Find("Record").GetComponent<AudioSource>();
@@ -110,6 +110,10 @@ public class PlayerTests : EngineTest
         Assert.True(player.flashlight.activeSelf);
         Assert.Equal(0, record.volume);
         Assert.False(record.GetComponent<Animator>().enabled);
+        Engine.Seconds(1);
+        Tap("OnOff");
+        Engine.Seconds(0.6f);
+        Assert.True(player.flashlight.GetComponent<Flashlight>().actLight.enabled);
     }
 
     [Fact]

@@ -67,13 +67,15 @@ namespace UnityEngine
         public float speed { get; set; } = 1;
         /// <summary>Seconds each state lasts, by name (a host setting; "" is the state it starts in); one second when not given.</summary>
         public readonly Dictionary<string, float> StateLengths = new Dictionary<string, float>();
+        /// <summary>The state that follows a state when it ends, by name (a host setting, as a controller's exit transition).</summary>
+        public readonly Dictionary<string, string> NextStates = new Dictionary<string, string>();
         /// <summary>The parameters the scripts set (read by the host).</summary>
         public IReadOnlyDictionary<string, object> Parameters => parameters;
 
         static Animator() => Engine.Animate += () =>
         {
             foreach (var a in Engine.Objects.ToList().SelectMany(g => g.components.OfType<Animator>()))
-                if (a.isActiveAndEnabled) a.seconds += Time.deltaTime * a.speed;
+                if (a.isActiveAndEnabled && (a.seconds += Time.deltaTime * a.speed) >= a.Length && a.NextStates.TryGetValue(a.state, out var next)) a.Play(next);
         };
 
         float Length => StateLengths.TryGetValue(state, out var l) ? l : 1;
