@@ -24,6 +24,8 @@ public class MonsterTests : EngineTest
     {
         PlayerPrefs.SetInt("english", 1);
         var (player, monster) = Level(new Vector3(0, 0, 2), 0);
+        // The player's light area (layer 2, "Ignore Raycast") stands between them and does not block the sight line.
+        GameObject.Find("LightLevel").transform.localScale = new Vector3(2, 2, 2);
         Engine.Seconds(1);
         Assert.True(player.deaded);
         Assert.True(Actions(monster).isAttack);
@@ -140,6 +142,8 @@ public class MonsterTests : EngineTest
     public void TheChaseEndsBeyondTheFollowDistanceAndPatrolReturnsEightSecondsLater()
     {
         var (player, monster) = Level(new Vector3(0, 0, 15), 0);
+        // A wall keeps the player out of sight on the first tick, before the monster has measured its distance.
+        Engine.Build(() => PlayerScenes.Box("Wall", new Vector3(0, 1.5f, 11)).transform.localScale = new Vector3(3, 3, 0.2f));
         Engine.Seconds(0.7f);
         Assert.True(Actions(monster).isRun);
         player.transform.position = new Vector3(0, 1, 60);

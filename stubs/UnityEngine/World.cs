@@ -106,8 +106,9 @@ namespace UnityEngine
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, Mathf.Infinity);
 
-        /// <summary>The nearest live collider whose layer is in the mask that the ray meets within the distance, seen as a box from its transform; a ray that starts inside a box does not hit it.</summary>
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0)
+        /// <summary>The nearest live collider whose layer is in the mask that the ray meets within the distance, seen as a box from its transform; a ray that starts inside a box does not hit it.
+        /// The default mask leaves out layer 2, "Ignore Raycast".</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~(1 << 2))
         {
             hitInfo = default;
             var dir = direction.normalized;
@@ -134,7 +135,7 @@ namespace UnityEngine
             return hitInfo.collider != null;
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = ~0) =>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask = ~(1 << 2)) =>
             Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 
         // Each fixed step: colliders overlapping where one is a trigger get OnTriggerEnter once,
