@@ -17,7 +17,7 @@ namespace UnityEngine
     {
         bool paused;
         public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1;
+        public float volume { get; set => field = Mathf.Clamp01(value); } = 1;
         public bool ignoreListenerVolume { get; set; }
         public bool isPlaying { get; private set; }
         public float time { get; set; }

@@ -42,7 +42,7 @@ namespace UnityEngine
 
     public class CanvasGroup : Behaviour
     {
-        public float alpha { get; set; } = 1;
+        public float alpha { get; set => field = Mathf.Clamp01(value); } = 1;
     }
 }
 
