@@ -35,7 +35,7 @@ namespace UnityEngine
             foreach (var g in Objects) { g.destroyed = true; g.components.ForEach(c => c.destroyed = true); }
             Objects.Clear(); scenes.Clear(); toDestroy.Clear(); pendingLoad = null;
             held.Clear(); down.Clear(); up.Clear(); axes.Clear(); Log.Clear();
-            Time.Reset(); fixedTime = 0; ActiveScene = ""; HasQuit = false;
+            Time.Reset(); fixedTime = 0; ActiveScene = ""; HasQuit = false; Cursor.visible = true; Cursor.lockState = CursorLockMode.None;
             Cleared?.Invoke();
         }
 
@@ -83,10 +83,11 @@ namespace UnityEngine
         /// <summary>The application loses or regains focus: OnApplicationPause reaches the scripts.</summary>
         public static void Pause(bool paused) => SendToAll("OnApplicationPause", paused);
 
-        /// <summary>A click on a UI button: its listeners run when it is active and interactable.</summary>
+        /// <summary>A click on a UI button: its listeners run when it is active and interactable; one that throws is logged, as in the engine.</summary>
         public static void Click(UI.Button button)
         {
-            if (button.isActiveAndEnabled && button.interactable) button.onClick.Invoke();
+            try { if (button.isActiveAndEnabled && button.interactable) button.onClick.Invoke(); }
+            catch (Exception e) { Debug.LogError(e.ToString()); }
         }
 
         public static void Frames(int count)
