@@ -565,7 +565,7 @@ public class FirstLevelMainScript : MonoBehaviour {
                 SaveGame("NoiseMain", 1);
                 checkPoint1 = true;
             }
-            if (ActivateFonar.active && player.GetComponent<Player>().enabled == false)
+            if (ActivateFonar.active && player.GetComponent<Player>().enabled == false && !Level1FinalAnimation.active)
             {
                 player.GetComponent<Player>().enabled = true;
                 fonar.SetActive(true);
@@ -585,6 +585,7 @@ public class FirstLevelMainScript : MonoBehaviour {
             {
                 PlayerPrefs.SetString("PastObj", string.Empty);
                 Loading("level0_2");
+                yield break;
             }
             yield return new WaitForSeconds(WaitSeconds);
         }

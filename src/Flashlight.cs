@@ -29,6 +29,7 @@ public class Flashlight : MonoBehaviour
 	private		float			defAngel;			// интенсивность и угол по стандарту
 	private		float			defInten;
 	private		float			defFOV;
+	private		float			defHandFOV;
 
 	/// <summary>
 	/// Seconds since the current easing began. Multiplied by speed it gives the Lerp fraction,
@@ -91,6 +92,7 @@ public class Flashlight : MonoBehaviour
 
 		// Получаем стандартные данные о FOV стандартной камеры.
 		this.defFOV=onCamera.fieldOfView;
+		this.defHandFOV=handCamera.fieldOfView;
 				
 		// Выставляем стандартные данные в актуальные параметры
 		this.actAngel=defAngel;
@@ -114,7 +116,7 @@ public class Flashlight : MonoBehaviour
 			TimerLaunch = true;
 			
 			// если фонарь в активном состоянии, выставляем данные на выключение, иначе на включение			
-			if (actLight.enabled) {
+			if (actLight && actLight.enabled) {
 				_animManager.SetTrigger("goOff");
 				timer=0;
 				// Switching off restores the defaults at twice the zoom-in speed. The light stays
@@ -123,7 +125,7 @@ public class Flashlight : MonoBehaviour
 				actAngel=defAngel;
 				actInten=defInten;
 				actOnFOV=defFOV;
-				actHandFOV=defFOV;
+				actHandFOV=defHandFOV;
 			}
 			else
 			{
@@ -133,7 +135,7 @@ public class Flashlight : MonoBehaviour
 		}
 
 		//если фонарь в активном состоянии
-		if (actLight.enabled) {
+		if (actLight && actLight.enabled) {
 
 			//Если нажали кнопку прицеливания
 			if( (Input.GetButtonDown("Zoom") || Input.GetAxis ("Zoom") >0)	)	{
@@ -165,7 +167,7 @@ public class Flashlight : MonoBehaviour
 					actAngel=defAngel;
 					actInten=defInten;
 					actOnFOV=defFOV;
-					actHandFOV=defFOV;
+					actHandFOV=defHandFOV;
 				
 				}	
 			}
@@ -173,7 +175,7 @@ public class Flashlight : MonoBehaviour
 		}
 
 		// если текущий угол фонаря отличается от заложенного
-		if(actLight.spotAngle != actAngel)
+		if(actLight && actLight.spotAngle != actAngel)
 		{
 			// применяем плавное изменение угла, и освещения(интенсивности) фонаря
 			timer +=Time.deltaTime;
@@ -197,7 +199,7 @@ public class Flashlight : MonoBehaviour
 				this.gameObject.GetComponent<AudioSource>().Play ();		// включаем звук.
 				// Flipping enabled here is what the zoom block and the toggle branch read as the
 				// on/off state.
-				actLight.enabled = !actLight.enabled;						// переключаем фонарик
+				if (actLight) actLight.enabled = !actLight.enabled;		// переключаем фонарик
 
 				FlashLightAnimationFixer = false;							// сбрасываем флаг анимации
 				TimerLaunch = false;										// таймер запуска выключен

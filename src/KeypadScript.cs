@@ -140,7 +140,7 @@ public class KeypadScript : MonoBehaviour
 					isChange = true;
 				}
 			}
-			if (Input.GetKeyDown (KeyCode.A) || (Input.GetAxis ("Horizontal") > 0 && !stickMoveHorizontal)) {
+			if (Input.GetKeyDown (KeyCode.A) || (Input.GetAxis ("Horizontal") < 0 && !stickMoveHorizontal)) {
 				// Moves one key lower and stops at 1. From 4 this reaches 3 on the row above. From
 				// 0 nothing happens.
 				if (curButton > 1) {
@@ -162,7 +162,7 @@ public class KeypadScript : MonoBehaviour
 					}
 				}
 			}
-			if (Input.GetKeyDown (KeyCode.D) || (Input.GetAxis ("Horizontal") < 0 && !stickMoveHorizontal)) {
+			if (Input.GetKeyDown (KeyCode.D) || (Input.GetAxis ("Horizontal") > 0 && !stickMoveHorizontal)) {
 				if (curButton < 9 && curButton != 0) {
 					curButton += 1;
 					isChange = true;
@@ -225,7 +225,6 @@ public class KeypadScript : MonoBehaviour
 		} else {
 			anim.SetTrigger ("goKeypadRev");
 			anim.speed = 1f;
-			anim.enabled = false;
 		}
 
 		curMat.SetColor ("_EmissionColor", defColor);
@@ -235,6 +234,9 @@ public class KeypadScript : MonoBehaviour
 		// one-second wait below.
 		isExit = true;
 		yield return new WaitForSeconds (1f);
+		if (!VRSettings.enabled) {
+			anim.enabled = false;
+		}
 
 		writeCode.text = string.Empty;
 		keypadCanvas.SetActive (false);

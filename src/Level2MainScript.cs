@@ -411,7 +411,7 @@ public class Level2MainScript : MonoBehaviour
 						Player.GetComponent<Player> ().stateInfo2 = Player.GetComponent<Player> ().flashlight.GetComponent<Animator> ().GetCurrentAnimatorStateInfo (0);
 						if (Player.GetComponent<Player> ().stateInfo2.IsName ("End") != true) {
 							Player.GetComponent<Player> ().flashlight.GetComponent<Animator> ().SetBool ("goEnd", true);
-							if (Player.GetComponent<Player> ().flashlight.GetComponent<Flashlight> ().actLight.enabled == true) {
+							if (Player.GetComponent<Player> ().flashlight.GetComponent<Flashlight> ().actLight && Player.GetComponent<Player> ().flashlight.GetComponent<Flashlight> ().actLight.enabled == true) {
 								Player.GetComponent<Player> ().flashlight.GetComponent<Flashlight> ().TimerLaunch = true;
 							}
 							StartCoroutine (Player.GetComponent<Player> ().WaitChangeItem ());
@@ -422,8 +422,10 @@ public class Level2MainScript : MonoBehaviour
 			if (radioOnly.active == false && radioOnly2.active == false && radioOnly3.active == false) {
 				Player.GetComponent<Player> ().deaded = false;
 				canChange.GetComponent<Radio> ().canChange = true;
-				Player.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController> ().m_WalkSpeed = 3.25F;
-				Player.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController> ().m_RunSpeed = 5.2F;
+				if (!ExitRoomTryingCode.GetComponent<Animator> ().enabled && !EndOfLevel2Animation2.GetComponent<Animator> ().enabled) {
+					Player.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController> ().m_WalkSpeed = 3.25F;
+					Player.GetComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController> ().m_RunSpeed = 5.2F;
+				}
 			}
 			yield return new WaitForSeconds (WaitSeconds);
 		}

@@ -79,6 +79,7 @@ public class Level2Part1MainScript : MonoBehaviour
 	
 	float timetorotateswitcher = 0.1f;
 	float timetorotateswitcherb = 0.1f;
+	float timetorotateswitcher2 = 0.1f;
 	// Использование									
 	void Start () 
 	{	
@@ -113,7 +114,7 @@ public class Level2Part1MainScript : MonoBehaviour
 					if (!Player.GetComponent<Player>().stateInfo2.IsName("End"))
 					{
 						Player.GetComponent<Player>().flashlight.GetComponent<Animator>().SetBool("goEnd", true);
-						if (Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().actLight.enabled)
+						if (Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().actLight && Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().actLight.enabled)
 						{
 							Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().TimerLaunch = true;
 						}
@@ -159,13 +160,13 @@ public class Level2Part1MainScript : MonoBehaviour
 		}
 		if ((Input.GetAxis ("Mouse ScrollWheel") < -0.01f) && (ObjectToRotate != null)) {
 			ObjectToRotate.transform.Rotate (Vector3.forward * Time.deltaTime * 400, Space.Self);
-			timetorotateswitcher = timetorotateswitcherb;
+			timetorotateswitcher2 = timetorotateswitcherb;
 		}
-		if (timetorotateswitcher > 0 && (ObjectToRotate != null)) {
+		if (timetorotateswitcher2 > 0 && (ObjectToRotate != null)) {
 			ObjectToRotate.transform.Rotate (Vector3.forward * Time.deltaTime * 400, Space.Self);
 		}			
 		if (Input.GetAxis ("Mouse ScrollWheel") > -0.01f) {
-			timetorotateswitcher -= Time.deltaTime;
+			timetorotateswitcher2 -= Time.deltaTime;
 		}
 
 		if (camera1.active)
@@ -664,7 +665,7 @@ public class Level2Part1MainScript : MonoBehaviour
 						if (!Player.GetComponent<Player>().stateInfo2.IsName("End"))
 						{
 							Player.GetComponent<Player>().flashlight.GetComponent<Animator>().SetBool("goEnd", true);
-							if (Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().actLight.enabled)
+							if (Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().actLight && Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().actLight.enabled)
 							{
 								Player.GetComponent<Player>().flashlight.GetComponent<Flashlight>().TimerLaunch = true;
 							}
@@ -678,8 +679,11 @@ public class Level2Part1MainScript : MonoBehaviour
 				Player.GetComponent<Player>().deaded = false;
 				TutorialAdvice.SetActive(false);
 				canChange.GetComponent<Radio>().canChange = true;
-				Player.GetComponent<FirstPersonController>().m_WalkSpeed = 3.25f;
-				Player.GetComponent<FirstPersonController>().m_RunSpeed = 5.2f;
+				if (!Level2FinalAnimation.active)
+				{
+					Player.GetComponent<FirstPersonController>().m_WalkSpeed = 3.25f;
+					Player.GetComponent<FirstPersonController>().m_RunSpeed = 5.2f;
+				}
 				if (IntroAnimation.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime >= 0.9f)
 				{
 					IntroSkiped = true;

@@ -360,9 +360,9 @@ public class MoveNavMesh : MonoBehaviour
 
         if (Physics.Raycast(pos, forward, out hit, 3f, Level2MainScript.ignorLayers) && hit.collider.tag == "Door")
         {
-            if (hit.collider.transform.parent.GetComponent<DoorScript>() || hit.collider.GetComponent<DoorScript>())
+            if (hit.collider.transform.parent && hit.collider.transform.parent.GetComponent<DoorScript>() || hit.collider.GetComponent<DoorScript>())
             {
-                if (hit.collider.transform.parent.GetComponent<DoorScript>())
+                if (hit.collider.transform.parent && hit.collider.transform.parent.GetComponent<DoorScript>())
                 {
                     if (!hit.collider.transform.parent.GetComponent<DoorScript>().open)
                     {

@@ -100,7 +100,8 @@ public class MovementRotationForHands : MonoBehaviour {
 
         if (Mathf.Abs(AngleDifferece) > 3)
         {
-            PowerOfMovementHands -= Time.deltaTime / 4;
+            if (PowerOfMovementHands > 0)
+                PowerOfMovementHands -= Time.deltaTime / 4;
         }
            
             

@@ -374,7 +374,7 @@ public class Player : MonoBehaviour
                     if (!stateInfo2.IsName("End"))
                     {
                         flashlight.GetComponent<Animator>().SetBool("goEnd", true);
-                        if (flashlight.GetComponent<Flashlight>().actLight.enabled)
+                        if (flashlight.GetComponent<Flashlight>().actLight && flashlight.GetComponent<Flashlight>().actLight.enabled)
                         {
                             flashlight.GetComponent<Flashlight>().TimerLaunch = true;
                         }
@@ -500,12 +500,12 @@ public class Player : MonoBehaviour
                     }
                 }
             }
-            else if (hit.collider.tag == "Door" && (hit.collider.transform.parent.GetComponent<DoorScript>() != null ||
+            else if (hit.collider.tag == "Door" && (hit.collider.transform.parent && hit.collider.transform.parent.GetComponent<DoorScript>() != null ||
                 hit.collider.GetComponent<DoorScript>() != null))
             {
                 canvas.SetActive(true);
 
-                if (hit.collider.transform.parent.GetComponent<DoorScript>() != null)
+                if (hit.collider.transform.parent && hit.collider.transform.parent.GetComponent<DoorScript>() != null)
                 {
                     canvas.SetActive(true);
 

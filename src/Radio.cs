@@ -203,12 +203,12 @@ public class Radio : MonoBehaviour {
 		}
 		
 		if(frequency<radiostationfrequency[1]-2&&RadioStatus||frequency>radiostationfrequency[1]+2&&RadioStatus){
-			RadioOn();
+			MatOfTheButton.SetColor ("_EmissionColor",BackUpColor);
 			
 		}
 		
 		Vector3 forward = transform.TransformDirection(Vector3.forward);
-		Vector3 toOther = objects[1].transform.position.normalized - transform.position.normalized;
+		Vector3 toOther = (objects[1].transform.position - transform.position).normalized;
 
 		DirectionToSignal = Vector3.Dot(forward, toOther);
 		
@@ -244,7 +244,9 @@ public class Radio : MonoBehaviour {
 		
 		noise.GetComponent<AudioSource>().volume = 0f;
 		for(int i=0;radiostation.Length>i;i++){
-			radiostation[i].volume = 0f;
+			if(radiostation[i]){
+				radiostation[i].volume = 0f;
+			}
 		}
 	}
 

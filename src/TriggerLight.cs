@@ -55,9 +55,9 @@ public class TriggerLight : MonoBehaviour
                 lampObject.GetComponent<AudioSource>().enabled = false;
             }
             
-            if (lampObject.GetComponentInChildren<AudioSource>())
+            foreach (AudioSource childSource in lampObject.GetComponentsInChildren<AudioSource>())
             {
-                lampObject.GetComponentInChildren<AudioSource>().enabled = false;
+                childSource.enabled = false;
             }
 
             // Without a main texture, the glow material is taken from a renderer under the lamp's

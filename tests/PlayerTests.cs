@@ -148,6 +148,19 @@ public class PlayerTests : EngineTest
     }
 
     [Fact]
+    public void AFlashlightWithoutALightStillSwitchesAndChanges()
+    {
+        var player = Build(() => { var p = PlayerScenes.Player(); p.flashlight.GetComponent<Flashlight>().actLight = null; return p; });
+        Tap("OnOff");
+        Engine.Seconds(0.5f);
+        Assert.True(player.flashlight.GetComponent<AudioSource>().isPlaying);
+        Tap("Change");
+        Engine.Seconds(2.1f);
+        Assert.True(player.radio.activeSelf);
+        Assert.DoesNotContain(Engine.Log, line => line.Contains("NullReferenceException"));
+    }
+
+    [Fact]
     public void ZoomNarrowsTheBeamAndBothViewsAndReleaseRestores()
     {
         var player = Build(PlayerScenes.Player);
@@ -186,6 +199,7 @@ public class PlayerTests : EngineTest
         radio.frequency = 4;
         Engine.Frame();
         Assert.Equal(1, station.volume, 2);
+        Assert.Equal(0, radio.noise.volume, 2);
         radio.frequency = 12.5f;
         Engine.Frame();
         Assert.Equal(0.25f, radio.noise.volume, 2);
@@ -255,6 +269,20 @@ public class PlayerTests : EngineTest
         player.transform.position = Vector3.zero;
         Engine.Frame();
         Assert.False(record.isPlaying);
+    }
+
+    [Fact]
+    public void ADoorWithoutAFrameIsUsedThroughItsOwnScript()
+    {
+        var door = Build(() =>
+        {
+            PlayerScenes.Player();
+            var leaf = PlayerScenes.Box("Door", new Vector3(0, 0.8f, 2), null, "Door");
+            leaf.AddComponent<AudioSource>();
+            return leaf.AddComponent<DoorScript>();
+        });
+        Tap("Use");
+        Assert.True(door.open);
     }
 
     [Fact]
@@ -332,8 +360,11 @@ public class PlayerTests : EngineTest
             return (p, PlayerScenes.Keypad(new Vector3(0, 0.8f, 2), p, PlayerScenes.Door(new Vector3(5, 0, 0)), 1702));
         });
         Tap("Use");
+        Engine.SetAxis("Horizontal", 1);
+        Engine.Frame();
+        Engine.SetAxis("Horizontal", 0);
         for (int i = 0; i < 3; i++) Tap("Submit");
-        Assert.Equal("111", pad.writeCode.text);
+        Assert.Equal("222", pad.writeCode.text);
         Tap("Submit");
         Assert.Equal("", pad.writeCode.text);
         Assert.False(pad.doorScriptOpen.doorEnable);

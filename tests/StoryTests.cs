@@ -245,6 +245,7 @@ public class Level2Part1Tests : StoryTest
         Use();
         Assert.True(level.object7.GetComponent<Animator>().enabled);
         Assert.Equal("Object7Used", level.object7.name);
+        Engine.Seconds(1.2f);
 
         level.TalkingAboutMonsterAnim.GetComponent<Animator>().enabled = true;
         LookAt("Object6");
@@ -252,6 +253,8 @@ public class Level2Part1Tests : StoryTest
         Use();
         Assert.True(level.Level2FinalAnimation.activeSelf);
         Assert.False(ThePlayer.enabled);
+        Engine.Seconds(0.4f);
+        Assert.Equal(0, player.GetComponent<FirstPersonController>().m_WalkSpeed);
         RunUntilScene("level2", 3);
     }
 
@@ -346,7 +349,9 @@ public class Level2Tests : StoryTest
         Assert.True(level.EndOfLevel2Animation.GetComponent<Animator>().enabled && level.LightsOFFAnim.GetComponent<Animator>().enabled);
 
         level.EndOfLevel2Animation2.GetComponent<Animator>().enabled = true;
-        Engine.Seconds(1.3f);
+        Engine.Seconds(0.4f);
+        Assert.Equal(0, level.Player.GetComponent<FirstPersonController>().m_WalkSpeed);
+        Engine.Seconds(0.9f);
         Assert.Equal(1, Achievement(10));
         RunUntilScene("Menu", 3);
     }
@@ -406,8 +411,11 @@ public class Level2Tests : StoryTest
         Assert.Equal(10, PlayerPrefs.GetInt("NoiseMain"));
         Assert.False(level.monster.activeSelf);
         Assert.True(level.ExitRoomTryingCode.GetComponent<Animator>().enabled);
+        Engine.Seconds(0.4f);
+        Assert.Equal(0, level.Player.GetComponent<FirstPersonController>().m_WalkSpeed);
         Engine.Seconds(1.3f);
         Assert.True(level.monster.activeSelf);
+        Assert.Equal(3.25f, level.Player.GetComponent<FirstPersonController>().m_WalkSpeed);
     }
 
     [Theory]
