@@ -24,6 +24,7 @@ public class ActionManager : MonoBehaviour {
     public float attackTime = 2;
     public Transform playerCameraPos;
     AnimatorStateInfo stateInfo;
+    Coroutine waitRunOff;
 
     private void Awake()
     {
@@ -45,6 +46,7 @@ public class ActionManager : MonoBehaviour {
     }
     public void RunOn()
     {
+        if (waitRunOff != null) StopCoroutine(waitRunOff);
         _moveNavMesh.moveMod = 0;
         _navAgent.speed = runSpeed;
         _navAgent.angularSpeed = runAngular;
@@ -64,8 +66,8 @@ public class ActionManager : MonoBehaviour {
         _navAgent.SetDestination(_moveNavMesh.NewGenerPoint(transform.position));
         _animManager.SetBool("isRun", false);
         isRun = false;
-        // Eight seconds after this call, WaitRunOff changes moveMod from 2 to 1.
-        StartCoroutine(WaitRunOff());
+        // Eight seconds after this call, WaitRunOff changes moveMod from 2 to 1, unless RunOn comes first.
+        waitRunOff = StartCoroutine(WaitRunOff());
     }
 
     public void Attack(int _var)
@@ -95,6 +97,7 @@ public class ActionManager : MonoBehaviour {
             newRotation = Quaternion.LookRotation(playerCameraPos.position - transform.position);
             newRotation.x = transform.rotation.x;
             newRotation.z = transform.rotation.z;
+            newRotation = newRotation.normalized;
             transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, timePass / 5);
             timePass += 0.05f;
             yield return new WaitForSeconds(0.05f);

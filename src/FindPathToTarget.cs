@@ -115,7 +115,7 @@ public class FindPathToTarget : MonoBehaviour
 
             Patht = new NavMeshPath();
             NMAT.CalculatePath(TargetToFallowTarget.transform.position, Patht);
-            if(Patht.status != NavMeshPathStatus.PathPartial) 
+            if(Patht.status == NavMeshPathStatus.PathComplete) 
             {
                 NMAT.SetDestination(TargetToFallowTarget.transform.position);
                 ThislineRenderer.SetVertexCount(NMAT.path.corners.Length);

@@ -67,7 +67,7 @@ public class LightLevel : MonoBehaviour {
 						}
 					}
 				} else {
-					Debug.DrawRay(curl.transform.position, transform.position , Color.red);		
+					Debug.DrawRay(curl.transform.position, playerPos-curl.transform.position , Color.red);		
 				}
 			}
 		}

@@ -108,7 +108,7 @@ public class MoveNavMesh : MonoBehaviour
 						case 2:
 							do{
 							_navAgent.SetDestination(NewGenerPoint(transform.position));
-							}while (!_navAgent.hasPath);
+							}while (!_navAgent.hasPath && !_navAgent.pathPending);
 							break;
 						case 3:
 							if (targets.Count == 1 || targets.Count==0)
@@ -118,8 +118,8 @@ public class MoveNavMesh : MonoBehaviour
 							}
 							else{
 								targets.RemoveAt(actTarget);
+								_navAgent.SetDestination(RndNearPoint());
 							}
-							_navAgent.SetDestination(RndNearPoint());
 							break;
 						case 4:
 							moveMod = 1;
@@ -144,6 +144,7 @@ public class MoveNavMesh : MonoBehaviour
 						}else{
 							maxAttackDist = maxAttack;
 						}
+						stopRun = maxAttackDist*maxAttackDist;
 
 						float dist = _enemy.distToPlayer;
 						if (dist >= startRun) //персонажа игрока потеряли из виду 
@@ -240,13 +241,13 @@ public class MoveNavMesh : MonoBehaviour
                     fTargetsIndex.Add(i);
                 }
             }
-            else if (fTargetsIndex.Count == 1)
+            if (fTargetsIndex.Count == 1)
             {
                 actTarget = fTargetsIndex[0];
             }
             else
             {
-                actTarget = 0;
+                actTarget = fTargetsIndex[0];
                 float distanceSqr = (targets[fTargetsIndex[0]].position - transform.position).sqrMagnitude;
                 if (fTargetsIndex.Count <= 3)
                 {
@@ -262,7 +263,7 @@ public class MoveNavMesh : MonoBehaviour
 
                 }else
                 {
-                    int[] near3Target = new int[3] { 0, 1, 2 };
+                    int[] near3Target = new int[3] { fTargetsIndex[0], fTargetsIndex[1], fTargetsIndex[2] };
                     byte minNear3Target = 0;
 
                     for (int i = 3; i <= fTargetsIndex.Count - 1; i++)
@@ -304,7 +305,7 @@ public class MoveNavMesh : MonoBehaviour
 	/// </summary>
 	/// <param name="_targets">список интересующих объетов</param>
     public void LightOn(List<Transform> _targets){
-        targets = _targets;
+        targets = new List<Transform>(_targets);
         moveMod = 3;
         _navAgent.SetDestination(RndNearPoint());
     }
@@ -341,7 +342,7 @@ public class MoveNavMesh : MonoBehaviour
                 Debug.DrawLine(transform.position, randomPoint, Color.black, 1f);
                 NavMesh.SamplePosition(randomPoint, out navPoint, patrolRange, 1);
                 _navAgent.SetDestination(navPoint.position);
-            } while (!_navAgent.hasPath);
+            } while (!_navAgent.hasPath && !_navAgent.pathPending);
             if (prefabPatrolPoint)
             {
                 Destroy(point);

@@ -41,7 +41,7 @@ public class MoveTransform : MonoBehaviour
         Vector3 playerDirection = (_targetTransform.position - _thisTransform.position).normalized;
 
         float angle = Vector3.Angle(_thisTransform.forward, playerDirection);
-        float maxAngle = turnSpeed * Time.deltaTime;
+        float maxAngle = turnSpeed * 0.1f;
         Quaternion rot = Quaternion.LookRotation(_targetTransform.position - _thisTransform.position);
         if(maxAngle<angle){
             _thisTransform.rotation = Quaternion.Slerp(_thisTransform.rotation, rot, maxAngle/angle);
@@ -52,7 +52,7 @@ public class MoveTransform : MonoBehaviour
 
         if ((_targetTransform.position - _thisTransform.position).sqrMagnitude > 2*2)
         {
-            _controller.Move(_thisTransform.forward * moveSpeed * Time.deltaTime);
+            _controller.Move(_thisTransform.forward * moveSpeed * 0.1f);
         }else{
             if(moveMod){
                 _targetTransform = player.transform;

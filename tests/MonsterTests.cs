@@ -157,6 +157,61 @@ public class MonsterTests : EngineTest
     }
 
     [Fact]
+    public void AfterTheAttackTheMonsterNoLongerTurnsToThePlayer()
+    {
+        var (player, monster) = Level(new Vector3(1, 0, 2), 0);
+        GameObject.Find("LightLevel").transform.localScale = new Vector3(2, 2, 2);
+        Engine.Seconds(1.5f);
+        Assert.True(Actions(monster).isAttack);
+        var facing = monster.transform.forward;
+        player.transform.position = new Vector3(5, 1, 0);
+        Engine.Seconds(0.3f);
+        Assert.Equal(0, Vector3.Angle(facing, monster.transform.forward), 1);
+    }
+
+    [Fact]
+    public void ARunOnCancelsThePendingReturnToPatrol()
+    {
+        var player = PlayerScenes.Player();
+        var move = Parts.Make("Monster", null, typeof(NavMeshAgent), typeof(Animator)).AddComponent<MoveNavMesh>();
+        move.player = player.gameObject;
+        move.enabled = false;
+        var actions = move.gameObject.AddComponent<ActionManager>();
+        actions.RunOff();
+        Engine.Seconds(1);
+        actions.RunOn();
+        Engine.Seconds(7.5f);
+        Assert.Equal(0, move.moveMod);
+    }
+
+    [Fact]
+    public void TheNextTargetIsTheNearestOnTheMonstersFloor()
+    {
+        var (player, monster) = Level(new Vector3(0, 0, 40), 1, new Vector3(0, 0, 80));
+        Transform At(float x, float y) { var t = Parts.Make("Target", null).transform; t.position = new Vector3(x, y, 40); return t; }
+        monster.targets = new List<Transform> { At(30, 3), At(10, 3) };
+        Assert.Equal(new Vector3(10, 0, 40), monster.RndNearPoint());
+        monster.targets = new List<Transform> { At(5, 3), At(10, 0), At(20, 0) };
+        Assert.Equal(new Vector3(10, 0, 40), monster.RndNearPoint());
+        monster.targets = new List<Transform> { At(1, 3), At(10, 0), At(20, 0), At(30, 0), At(90, 0) };
+        for (int i = 0; i < 30; i++) Assert.NotEqual(new Vector3(1, 0, 40), monster.RndNearPoint());
+    }
+
+    [Fact]
+    public void WhenTheLightsTargetsRunOutTheMonsterWandersAndTheSwitchKeepsThem()
+    {
+        var (player, monster) = Level(new Vector3(0, 0, 40), 1, new Vector3(0, 0, 80));
+        var lamps = new List<Transform> { Parts.Make("Lamp1", null).transform, Parts.Make("Lamp2", null).transform };
+        lamps[0].position = new Vector3(3, 0, 40);
+        lamps[1].position = new Vector3(6, 0, 40);
+        monster.LightOn(lamps);
+        for (int i = 0; i < 300 && monster.moveMod != 1; i++) Engine.Frame();
+        Assert.Equal(1, monster.moveMod);
+        Assert.NotEqual(new Vector3(6, 0, 40), monster.GetComponent<NavMeshAgent>().destination);
+        Assert.Equal(2, lamps.Count);
+    }
+
+    [Fact]
     public void NoAttackWhileAnyCheckPointCannotSeeThePlayer()
     {
         var (player, monster) = Level(new Vector3(0, 0, 2), 0);
@@ -306,7 +361,7 @@ public class MonsterEffectTests : EngineTest
             follower.player = player;
             walker = Parts.Make("Walker", null, typeof(CharacterController)).AddComponent<MoveTransform>();
             walker.moveMod = false;
-            walker.moveSpeed = 20;
+            walker.moveSpeed = 5;
             walker.turnSpeed = 3000;
             walker.player = player;
             walker.checkPoits = new List<Transform> { Parts.Make("A", null).transform, Parts.Make("B", null).transform };
@@ -316,9 +371,12 @@ public class MonsterEffectTests : EngineTest
         Load("level2");
         Engine.Seconds(0.6f);
         Assert.True(walker.transform.position.x > 2);
-        Engine.Seconds(2.5f);
+        Engine.Seconds(0.4f);
+        Assert.InRange(follower.transform.position.z, 1.6f, 2.4f);
+        Engine.Seconds(0.8f);
         Assert.True(walker.transform.position.x < 0);
-        Assert.InRange(follower.transform.position.z, 0.5f, 3);
+        Engine.Seconds(4);
+        Assert.InRange(follower.transform.position.z, 6, 8.5f);
         Assert.Equal(0, follower.transform.position.x, 1);
     }
 }

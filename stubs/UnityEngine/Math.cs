@@ -109,6 +109,7 @@ namespace UnityEngine
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
         static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
+        public Quaternion normalized => Normalized();
         Quaternion Normalized()
         {
             float m = (float)Math.Sqrt(Dot(this, this));
