@@ -194,7 +194,9 @@ public class PauseMenu : MonoBehaviour {
 			Black.SetActive(true);
 			Go = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
 			for (int i = 0; i < Go.Length; i++) {
-				Go[i].Pause();
+				if (Go[i] != audioSourse) {
+					Go[i].Pause();
+				}
 			}
 			audioOn = false;
 		} else {

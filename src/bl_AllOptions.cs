@@ -65,7 +65,7 @@ public class bl_AllOptions : MonoBehaviour
     [SerializeField] [Range(0, 3)] private int DefaultAntiAliasing = 3;
     [SerializeField] [Range(0, 2)] private int DefaultAnisoTropic = 2;
     [SerializeField] [Range(0, 2)] private int DefaultVSync = 0;
-    [SerializeField] [Range(0, 4)] private int DefaultBlendWeight = 4;
+    [SerializeField] [Range(0, 4)] private int DefaultBlendWeight = 2;
     [SerializeField] [Range(0, 40)] private int DefaultShadowDistance = 40;
     [Header("References")]
     public Text QualityText;
@@ -647,7 +647,7 @@ public class bl_AllOptions : MonoBehaviour
     }
     /// <summary>
     /// When shadowProjection is true the call applies CloseFit and stores 0, otherwise StableFit
-    /// and stores 1; LoadAndApply reads 1 back as false.
+    /// and stores 1; LoadAndApply reads 1 back as false and then calls this to apply the saved fit.
     /// </summary>
     public void ShadowProjectionType(bool b)
     {
@@ -699,6 +699,7 @@ public class bl_AllOptions : MonoBehaviour
         _volumen = PlayerPrefs.GetFloat("Volumen", 0.5f);
         float r = PlayerPrefs.GetFloat("ShadowDistance", DefaultShadowDistance);
         shadowProjection = (PlayerPrefs.GetInt("ShadowProjection", 1)) == 1 ? false : true; 
+        ShadowProjectionType(true);
         // A missing "ResolutionMode" key counts as 1, so fullscreen is on by default.
         useFullScreen = (PlayerPrefs.GetInt("ResolutionMode", 1) == 0) ? false : true;
         _MouseSens = PlayerPrefs.GetFloat("MouseSens", 0.3f);     
@@ -708,6 +709,8 @@ public class bl_AllOptions : MonoBehaviour
         // the slider is moved to match it.
         Volumen(_volumen);
         VolumenSlider.value = _volumen;
+        ShadowDistance(r);
+        ShadowDistanceSlider.value = r;
         MouseSensSlider.value = _MouseSens;      
         //Selection Quality
         ApplyResolution();
@@ -728,6 +731,7 @@ public class bl_AllOptions : MonoBehaviour
             FullScreenOnText.text = (useFullScreen) ? "Вкл" : "Выкл";
             ShowFPSText.text = (_showFPS) ? "Вкл" : "Выкл";
         }
+        FpsCounter.SetActive(_showFPS);
         //Aniso
         switch (CurrentAS)
         {
@@ -795,6 +799,9 @@ public class bl_AllOptions : MonoBehaviour
         //Texture Limit
         QualitySettings.masterTextureLimit = CurrentTL;
         TextureLimitText.text = TextureQualityNames[CurrentTL];
+        //Shadow Cascades
+        QualitySettings.shadowCascades = ShadowCascadeOptions[CurrentSC];
+        ShadowCascadeText.text = ShadowCascadeNames[CurrentSC];
         //Resolution
         ResolutionText.text = Screen.resolutions[CurrentRS].width + " X " + Screen.resolutions[CurrentRS].height;
         bool o = (AutoApplyResolution) ? useFullScreen : false;      
@@ -834,6 +841,8 @@ public class bl_AllOptions : MonoBehaviour
         PlayerPrefs.SetInt("VSyncCount", CurrentVSC);
         PlayerPrefs.SetInt("AnisoTropic", CurrentAS);
         PlayerPrefs.SetInt("TextureLimit", CurrentTL);
+        PlayerPrefs.SetInt("ShadowCascade", CurrentSC);
+        PlayerPrefs.SetFloat("ShadowDistance", cacheShadowDistance);
         PlayerPrefs.SetFloat("Volumen", _volumen);
         PlayerPrefs.SetInt("ShowFPS", (_showFPS) ? 1 : 0);
         PlayerPrefs.SetInt("PauseAudio", (AudioOn) ? 1 : 0);

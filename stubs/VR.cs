@@ -12,6 +12,7 @@ namespace UnityEngine.VR
     public static class VRSettings
     {
         public static bool enabled { get; set; }
+        public static float renderScale { get; set; } = 1;
         static VRSettings() => Engine.Cleared += () => enabled = false;
     }
 

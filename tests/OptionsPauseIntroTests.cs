@@ -96,8 +96,32 @@ public class OptionsTests : EngineTest
         Options.PauseSound(true);
         Assert.True(AudioListener.pause);
         Assert.Equal(0, PlayerPrefs.GetInt("MusicOn", 1));
+        Assert.Equal(ShadowProjection.StableFit, QualitySettings.shadowProjection);
         var presses = Enumerable.Range(0, 3).Select(_ => { Options.ShadowProjectionType(true); return (QualitySettings.shadowProjection, PlayerPrefs.GetInt("ShadowProjection")); });
-        Assert.Equal(new[] { (ShadowProjection.StableFit, 1), (ShadowProjection.CloseFit, 0), (ShadowProjection.StableFit, 1) }, presses.ToArray());
+        Assert.Equal(new[] { (ShadowProjection.CloseFit, 0), (ShadowProjection.StableFit, 1), (ShadowProjection.CloseFit, 0) }, presses.ToArray());
+    }
+
+    [Fact]
+    public void ShadowAndFpsChoicesComeBackAfterARestart()
+    {
+        PlayerPrefs.SetInt("english", 1);
+        Load("Menu");
+        Click("Options");
+        Assert.False(Options.FpsCounter.activeSelf);
+        Options.ShadowCascades(true);
+        Options.ShadowDistance(25);
+        Options.ShadowProjectionType(true);
+        Options.ShowFPS();
+        Click("Apply");
+        Engine.Reset();
+        (QualitySettings.shadowCascades, QualitySettings.shadowDistance, QualitySettings.shadowProjection) = (4, 40, ShadowProjection.StableFit);
+        PlayerPrefs.path = PlayerPrefs.path;
+        MenuScenes.Register();
+        Load("Menu");
+        Click("Options");
+        Assert.Equal((0, 25f, ShadowProjection.CloseFit), (QualitySettings.shadowCascades, QualitySettings.shadowDistance, QualitySettings.shadowProjection));
+        Assert.Equal(("NO CASCADES", "25", "CLOSEFIT", "ON"), (Label("ShadowCascadeText"), Label("ShadowDistanceText"), Label("ShadowProjectionText"), Label("ShowFPSText")));
+        Assert.True(Options.FpsCounter.activeSelf);
     }
 
     [Fact]
@@ -177,6 +201,8 @@ public class PauseTests : EngineTest
         Assert.Same(Pause.Btn_Continue, EventSystem.current.currentSelectedGameObject);
         Assert.False(Music.isPlaying);
         Assert.True(Cursor.visible);
+        Pause.OnPointerEnter();
+        Assert.Same(Pause.HoverAudio, Pause.GetComponent<AudioSource>().lastOneShot);
         Cancel();
         Assert.Equal(1, Time.timeScale);
         Assert.False(Pause.Btn_Continue.activeSelf);

@@ -15,7 +15,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        bool paused;
+        bool paused, resumes;
         public AudioClip clip { get; set; }
         public float volume { get; set => field = Mathf.Clamp01(value); } = 1;
         public bool ignoreListenerVolume { get; set; }
@@ -37,11 +37,12 @@ namespace UnityEngine
             Debug.LogWarning("Can not play a disabled audio source");
             return false;
         }
-        public void Play() { if (CanPlay()) { isPlaying = true; paused = false; time = 0; } }
-        public void Stop() { isPlaying = paused = false; time = 0; }
-        public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
-        public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
-        public void PlayOneShot(AudioClip clip) { if (CanPlay()) lastOneShot = clip; }
+        public void Play() { if (CanPlay()) { isPlaying = true; paused = resumes = false; time = 0; } }
+        public void Stop() { isPlaying = paused = resumes = false; time = 0; }
+        // A paused source stays silent, one-shots too, until UnPause or Play.
+        public void Pause() { paused = true; resumes |= isPlaying; isPlaying = false; }
+        public void UnPause() { if (paused) isPlaying = resumes; paused = resumes = false; }
+        public void PlayOneShot(AudioClip clip) { if (CanPlay() && !paused) lastOneShot = clip; }
     }
 
     public class AudioListener : Behaviour

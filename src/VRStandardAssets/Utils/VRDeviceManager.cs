@@ -4,6 +4,7 @@
  * Instance property looks one up in the scene when the slot is still empty.
  */
 using UnityEngine;
+using UnityEngine.VR;
 
 namespace VRStandardAssets.Utils
 {
@@ -37,6 +38,7 @@ namespace VRStandardAssets.Utils
             {
                 s_Instance = this;
                 DontDestroyOnLoad(this);
+                VRSettings.renderScale = m_RenderScale;
             }
             else
             {
