@@ -109,18 +109,20 @@ namespace UnityEngine
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
         static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 
-        public Quaternion normalized => Normalized();
-        Quaternion Normalized()
+        public Quaternion normalized
         {
-            float m = (float)Math.Sqrt(Dot(this, this));
-            return m < 1e-6f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
+            get
+            {
+                float m = (float)Math.Sqrt(Dot(this, this));
+                return m < 1e-6f ? identity : new Quaternion(x / m, y / m, z / m, w / m);
+            }
         }
 
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {
             t = Mathf.Clamp01(t);
             if (Dot(a, b) < 0) b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).Normalized();
+            return new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t).normalized;
         }
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
