@@ -1,4 +1,4 @@
-// J1 first-start language choice, J2 main menu, J3 loading screen, on the host's scenes.
+// First-start language choice, main menu, loading screen, on the host's scenes.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,4 @@
-// J17 death, J19 monster senses, J20 monster movement, J21 monster effects.
+// Death, monster senses, monster movement, monster effects.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;

@@ -1,4 +1,4 @@
-// J26 the remote notice: its configuration is served by a responder on 127.0.0.1 that the
+// The remote notice: its configuration is served by a responder on 127.0.0.1 that the
 // tests start and stop, reached through HttpClient's proxy setting.
 using System;
 using System.Net;

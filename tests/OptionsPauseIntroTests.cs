@@ -1,4 +1,4 @@
-// J4 options screen, J5 pause and defeat screen, J6 intro cutscenes, J7 localised subtitles.
+// Options screen, pause and defeat screen, intro cutscenes, localised subtitles.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,5 +1,5 @@
-// J11 look-and-use, J12 switching items, J13 flashlight, J14 radio, J15 doors, J16 keypads,
-// J29 camera look and cursor, J30 zone helpers.
+// Look-and-use, switching items, flashlight, radio, doors, keypads,
+// camera look and cursor, zone helpers.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.Characters.FirstPerson;

@@ -1,5 +1,5 @@
-// J27 FPS readouts, J28 hand sway, J31 hint text, J32 scene props, J33 debug readouts,
-// J34 mesh examples, J35 resolution log.
+// FPS readouts, hand sway, hint text, scene props, debug readouts,
+// mesh examples, resolution log.
 using System.Linq;
 using ProBuilder2.Common;
 using ProBuilder2.Examples;

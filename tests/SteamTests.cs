@@ -1,4 +1,4 @@
-// J22 achievements and stats, J23 the platform demo, on the Steam stand-in.
+// Achievements and stats, the platform demo, on the Steam stand-in.
 using System.Linq;
 using Steamworks;
 using UnityEngine;

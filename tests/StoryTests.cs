@@ -1,4 +1,4 @@
-// J8 level 1, J9 level 2 part 1, J10 level 2, J18 route hint.
+// Level 1, level 2 part 1, level 2, route hint.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

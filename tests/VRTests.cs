@@ -1,4 +1,4 @@
-// J24 VR mode and J25 the VR gaze menu, on the headset stand-in.
+// VR mode and the VR gaze menu, on the headset stand-in.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
