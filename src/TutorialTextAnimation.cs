@@ -73,13 +73,13 @@ public class TutorialTextAnimation : MonoBehaviour {
 				TimerToRepeatMessage = TimerToRepeatMessage - Time.deltaTime;
 				if (TimerToRepeatMessage < 0) 
 				{
-					StartCoroutine (ShouHint ());
+					StartCoroutine (ShowHint ());
 				}
 			}
 		}
 
 	}
-	IEnumerator ShouHint () 
+	IEnumerator ShowHint () 
 	{
 		TextToChange.GetComponentInParent<Canvas> ().enabled = true;
 		TextToChange.GetComponentInParent<CanvasScaler> ().enabled = true;

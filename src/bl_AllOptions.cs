@@ -16,7 +16,7 @@ using UnityEngine.UI;
 public class bl_AllOptions : MonoBehaviour
 {
     /// <summary>
-    /// Panels and PanelButtons are read with the same index by WaitForSwichet, so they must be in
+    /// Panels and PanelButtons are read with the same index by WaitForSwitch, so they must be in
     /// the same order and hold an entry for every window id passed to ChangeWindow.
     /// </summary>
     [Header("Panels")]
@@ -230,14 +230,14 @@ public class bl_AllOptions : MonoBehaviour
     }
     /// <summary>
     /// The id is stored so the next LoadAndApply reopens this panel, and the "Change" animation
-    /// restarts from time 0 on layer 0. StartCoroutine runs WaitForSwichet up to its first yield at
+    /// restarts from time 0 on layer 0. StartCoroutine runs WaitForSwitch up to its first yield at
     /// once, so the panel swap is complete when this returns.
     /// </summary>
     public void ChangeWindow(int _id)
     {
         PlayerPrefs.SetInt("StartWindow", _id);
         PanelAnimator.Play("Change", 0, 0);
-        StartCoroutine(WaitForSwichet(_id));
+        StartCoroutine(WaitForSwitch(_id));
     }
     /// <summary>
     /// Re-enables every tab button, then disables the pressed one so it reads as the current tab.
@@ -812,7 +812,7 @@ public class bl_AllOptions : MonoBehaviour
     /// the chosen one is shown, and its GameObject name in capitals becomes the title, so a panel
     /// named "Audio" shows "AUDIO".
     /// </summary>
-    IEnumerator WaitForSwichet(int _id)
+    IEnumerator WaitForSwitch(int _id)
     {
         for (int i = 0; i < Panels.Length; i++)
         {
