@@ -70,19 +70,19 @@ public class ActionManager : MonoBehaviour {
         waitRunOff = StartCoroutine(WaitRunOff());
     }
 
-    public void Attack(int _var)
+    public void Attack(int variant)
     {
         if (!isAttack) {
             isAttack = true;
             _moveNavMesh.enabled = false;
             _navAgent.destination = transform.position;
             _navAgent.isStopped = true;
-            StartCoroutine(WaitAttack(_var));
-            StartCoroutine(RorateToPlayer());
+            StartCoroutine(WaitAttack(variant));
+            StartCoroutine(RotateToPlayer());
         }
     }
 
-    IEnumerator RorateToPlayer()
+    IEnumerator RotateToPlayer()
     {
         Quaternion newRotation = Quaternion.LookRotation(playerCameraPos.position - transform.position);
         newRotation.y += 0.05f;
@@ -106,10 +106,10 @@ public class ActionManager : MonoBehaviour {
 
 
 
-    IEnumerator WaitAttack(int _var)
+    IEnumerator WaitAttack(int variant)
     {
         yield return new WaitForSeconds(0.3f);
-        _animManager.SetInteger("varAttack", _var);
+        _animManager.SetInteger("varAttack", variant);
         _animManager.SetTrigger("goAttack");
         StartCoroutine(WaitAfterAttack());
     }

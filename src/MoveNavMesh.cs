@@ -42,9 +42,9 @@ public class MoveNavMesh : MonoBehaviour
         ge = player.GetComponentInChildren<GapsEffect>();
 
         checkPoits.Clear();
-        GameObject[] fountains = GameObject.FindGameObjectsWithTag("CheckPoint");
-        foreach(GameObject fountain in fountains){
-            checkPoits.Add(fountain.GetComponent<Transform>());
+        GameObject[] checkPointObjects = GameObject.FindGameObjectsWithTag("CheckPoint");
+        foreach(GameObject checkPointObject in checkPointObjects){
+            checkPoits.Add(checkPointObject.GetComponent<Transform>());
         }
         
 
@@ -164,9 +164,9 @@ public class MoveNavMesh : MonoBehaviour
 								}
 							}
 							if(isVisible){
-								int num = UnityEngine.Random.Range(2, 5);//топаем ногой или машем руками
-								player.GetComponent<Player>().Dead(num);
-								_actManager.Attack(num);
+								int variant = UnityEngine.Random.Range(2, 5);//топаем ногой или машем руками
+								player.GetComponent<Player>().Dead(variant);
+								_actManager.Attack(variant);
 								isLoop = false;
 							}
 						}

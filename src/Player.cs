@@ -480,15 +480,15 @@ public class Player : MonoBehaviour
                     }
                     if (hit.collider.GetComponent<TriggerLight>() && hit.collider.GetComponent<TriggerLight>().enabled == true)
                     {
-                        bool temp = hit.collider.GetComponent<TriggerLight>().Switch();
-                        if (temp == true && enemy != null && enemy.activeInHierarchy == true && enemy.GetComponent<MoveNavMesh>().enabled)
+                        bool switchedOn = hit.collider.GetComponent<TriggerLight>().Switch();
+                        if (switchedOn == true && enemy != null && enemy.activeInHierarchy == true && enemy.GetComponent<MoveNavMesh>().enabled)
                         {
                             enemy.GetComponent<MoveNavMesh>().LightOn(hit.collider.GetComponent<TriggerLight>().pointTargets);
                         }
 
                         if (GetComponent<CountLightOn>() != null && GetComponent<CountLightOn>().enabled == true)
                         {
-                            if (temp == true)
+                            if (switchedOn == true)
                             {
                                 GetComponent<CountLightOn>().LightOnInc();
                             }
@@ -680,7 +680,7 @@ public class Player : MonoBehaviour
 
     }
 
-    public void Dead(int _var)
+    public void Dead(int variant)
     {
 
         FirstPersonController
@@ -692,6 +692,6 @@ public class Player : MonoBehaviour
         fpc.m_Attaker = enemy.GetComponent<Enemy>().pointView;
         fpc.m_IsAttack = true;
 		}
-        StartCoroutine(GetComponent<PlayerDeath>().PlayDeath(flashlight, radio, _var));
+        StartCoroutine(GetComponent<PlayerDeath>().PlayDeath(flashlight, radio, variant));
     }
 }

@@ -28,20 +28,20 @@ using UnityEngine;
 	}
 
 
-	public IEnumerator PlayDeath(GameObject fl, GameObject rd, int _var){
+	public IEnumerator PlayDeath(GameObject flashlight, GameObject radio, int variant){
 
-        if (fl)
+        if (flashlight)
         {
-            if (fl.active == true)
+            if (flashlight.active == true)
             {
-                fl.GetComponent<Flashlight>().enabled = false;
+                flashlight.GetComponent<Flashlight>().enabled = false;
             }
         }
-        if (rd)
+        if (radio)
         {
-            if (rd.active == true)
+            if (radio.active == true)
             {
-                rd.GetComponent<Radio>().enabled = false;
+                radio.GetComponent<Radio>().enabled = false;
             }
         }
         Player player = GetComponent<Player>();
@@ -55,19 +55,19 @@ using UnityEngine;
 		fpc_anim.enabled = true;
 		
 		fpc_anim.SetTrigger("goDeath");
-		fpc_anim.SetInteger("varDeath", _var);
+		fpc_anim.SetInteger("varDeath", variant);
 		
 		
-		if (_var == 2)
+		if (variant == 2)
         {
             attack1.GetComponent<AudioSource>().Play();
         }
         
-        if (_var == 3)
+        if (variant == 3)
         {
             attack2.GetComponent<AudioSource>().Play();
         }
-        if (_var == 4)
+        if (variant == 4)
         {
             attack3.GetComponent<AudioSource>().Play();
         }
