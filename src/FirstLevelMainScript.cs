@@ -591,9 +591,9 @@ public class FirstLevelMainScript : MonoBehaviour {
         }
 	}
 
-	void SaveGame(string S, int I)
+	void SaveGame(string key, int value)
 	{
-        PlayerPrefs.SetInt(S, I);
+        PlayerPrefs.SetInt(key, value);
         canvas.SetActive(true);
         saveImage.SetActive(true);
         saveImage.GetComponent<Animator>().Play("Save", 0, 0);
@@ -618,7 +618,7 @@ public class FirstLevelMainScript : MonoBehaviour {
 	void Loading(string levelName)
 	{
 		Cursor.visible = false;
-		GetComponent<FirstLevelMainScript>().enabled = false;
+		enabled = false;
 		LoadScreen.Instance.FakeLoading(levelName);
 	}
 }

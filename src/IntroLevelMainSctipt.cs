@@ -92,11 +92,11 @@ public class IntroLevelMainSctipt : MonoBehaviour {
 	}
 
 	//сохранение
-	void	SaveGame(string S, int	I)	//ключ, значение
+	void	SaveGame(string key, int	value)	//ключ, значение
 	{
 		// Overwrites any earlier value under the key, for example NoiseMain set to 4 from
 		// level0_2.
-		PlayerPrefs.SetInt(S, I);			//перезапись 
+		PlayerPrefs.SetInt(key, value);			//перезапись 
 		canvas.SetActive(true);
 
 		saveImage.SetActive(true);				//показываем значок сохранения
@@ -109,7 +109,7 @@ public class IntroLevelMainSctipt : MonoBehaviour {
 	{
 		Cursor.visible = false;
 		// Disabling this script stops Update from calling Loading again on later frames.
-		this.GetComponent<IntroLevelMainSctipt>().enabled=false;
+		enabled=false;
 		LoadScreen.Instance.FakeLoading(levelName);
 	}
 }

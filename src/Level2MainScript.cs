@@ -431,11 +431,11 @@ public class Level2MainScript : MonoBehaviour
 		}
 	}
 		
-	public void SaveGame(string S,int I) {
+	public void SaveGame(string key,int value) {
 		if (KeyPad.GetComponent<KeypadScript> ().doorScriptOpen.doorEnable == true) {
 			PlayerPrefs.SetInt ("CodeDoor2",1);
 		}
-		PlayerPrefs.SetInt (S, I);
+		PlayerPrefs.SetInt (key, value);
 		canvas.SetActive (true);
 		saveImage.SetActive (true);
 		saveImage.GetComponent<Animator>().Play("Save",0,0f);
@@ -457,7 +457,7 @@ public class Level2MainScript : MonoBehaviour
 	void Loading(string levelName)
 	{
 		Cursor.visible = false;
-		GetComponent<Level2MainScript>().enabled = false;
+		enabled = false;
 		LoadScreen.Instance.FakeLoading(levelName);
 	}
 }

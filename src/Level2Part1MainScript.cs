@@ -733,7 +733,7 @@ public class Level2Part1MainScript : MonoBehaviour
 	}
 
 	//ссылка на сохранения, при смерти ссылаемся на них как есть
-	public void SaveGame(string S, int I)
+	public void SaveGame(string key, int value)
 	{
 		if (KeyPad.GetComponent<KeypadScript>().doorScriptOpen.doorEnable)
 		{
@@ -743,7 +743,7 @@ public class Level2Part1MainScript : MonoBehaviour
 		{
 			PlayerPrefs.SetInt("Future", 1);
 		}		
-		PlayerPrefs.SetInt(S, I);
+		PlayerPrefs.SetInt(key, value);
 		canvas.SetActive(true);
 		saveImage.SetActive(true);			
 		saveImage.GetComponent<Animator>().Play("Save", 0, 0);
@@ -752,7 +752,7 @@ public class Level2Part1MainScript : MonoBehaviour
 	void Loading(string levelName)
 	{
 		Cursor.visible = false;
-		GetComponent<Level2Part1MainScript>().enabled = false;
+		enabled = false;
 		LoadScreen.Instance.FakeLoading (levelName);
 	}
 }

@@ -292,7 +292,7 @@ public class MainMenu : MonoBehaviour {
         Cursor.visible = false;
         // Disabling this component stops Update, so the Shift+F keys and gamepad reselection no
         // longer run during loading.
-        GetComponent<MainMenu>().enabled = false;
+        enabled = false;
         LoadScreen.Instance.FakeLoading(levelName);
     }
 

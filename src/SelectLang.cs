@@ -63,7 +63,7 @@ public class SelectLang : MonoBehaviour {
 	}
 	
 	private void Loading(string levelName) {
-		GetComponent<SelectLang>().enabled = false;
+		enabled = false;
 		LoadScreen.Instance.FakeLoading(levelName);
 	}
 	

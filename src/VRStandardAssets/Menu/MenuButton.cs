@@ -133,7 +133,7 @@ namespace VRStandardAssets.Menu
         private void Loading(string levelName) { 
             // Disabling this component calls OnDisable, which unsubscribes the handlers so no
             // further selection can start a second load.
-            GetComponent<MenuButton>().enabled = false;
+            enabled = false;
             LoadScreen.Instance.FakeLoading(levelName);            
         }
     }
