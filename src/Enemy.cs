@@ -58,29 +58,28 @@ public class Enemy : MonoBehaviour
 	/// <param name="dir">Dir.</param>
 	bool GetRaycast(Vector3 dir)
 	{
-        bool b = false;
+        bool seesPlayer = false;
 		RaycastHit hit = new RaycastHit();
-        Vector3 dir1 = pointView.position;
+        Vector3 origin = pointView.position;
         // Only a first hit on the player's own transform counts, so any collider in between blocks
         // sight.
-        if (Physics.Raycast(dir1, dir, out hit, raysDistance, Level2MainScript.ignorLayers))
+        if (Physics.Raycast(origin, dir, out hit, raysDistance, Level2MainScript.ignorLayers))
 		{
 			if(hit.transform == player.transform)
 			{
-                b = true;
-				Debug.DrawLine(dir1, hit.point, Color.green);
+                seesPlayer = true;
+				Debug.DrawLine(origin, hit.point, Color.green);
 			}
 			else
-				Debug.DrawLine(dir1, hit.point, Color.blue);
+				Debug.DrawLine(origin, hit.point, Color.blue);
 		}
 		else
-			Debug.DrawRay(dir1, dir * raysDistance, Color.red);
-        return b;
+			Debug.DrawRay(origin, dir * raysDistance, Color.red);
+        return seesPlayer;
 	}
 
     bool RayToScan()
     {
-        bool result = false;
         bool isee = false;
         bool isee2 = false;
 
@@ -117,9 +116,7 @@ public class Enemy : MonoBehaviour
         }
 
         // The scan never stops early; all rays are cast even after one hits.
-        if (isee || isee2)
-            result = true;
-        return result;
+        return isee || isee2;
     }
 
 	IEnumerator SpotPlayer()

@@ -29,7 +29,7 @@ public class FindPathToTarget : MonoBehaviour
     public List<GameObject> TargetsToChack = new List<GameObject>();
     	
     #region bestpath stuff
-    private Color ColorOfLineBlack = new Color(0*0, 0*0, 0*0, 0*0);//alpha
+    private Color ColorOfLineBlack = new Color(0, 0, 0, 0);//alpha
      
     public float Debugger = 5f;
     public float DebuggerB = 5f;
@@ -119,13 +119,11 @@ public class FindPathToTarget : MonoBehaviour
             {
                 NMAT.SetDestination(TargetToFallowTarget.transform.position);
                 ThislineRenderer.SetVertexCount(NMAT.path.corners.Length);
-                int InF = 0;
                 if (NMAT.path.corners.Length > 1)
                 {
                     for (int i = 0; i < NMAT.path.corners.Length; i++)
                     {
                         ThislineRenderer.SetPosition(i, NMAT.path.corners[i] + new Vector3(0f, HighOfLine, 0f));
-                        InF += 1;
                     }
                 }
             }

@@ -34,7 +34,7 @@ public class MoveTransform : MonoBehaviour
 
     IEnumerator CoroutineUpdate()
     {
-        int actCkeckPoint = 0;
+        int actCheckPoint = 0;
         while(true){
         
 
@@ -57,12 +57,12 @@ public class MoveTransform : MonoBehaviour
             if(moveMod){
                 _targetTransform = player.transform;
             }else{
-                if(actCkeckPoint==checkPoits.Count-1){
-                    actCkeckPoint = 0;
+                if(actCheckPoint==checkPoits.Count-1){
+                    actCheckPoint = 0;
                 }else{
-                    actCkeckPoint++;
+                    actCheckPoint++;
                 }
-                _targetTransform = checkPoits[actCkeckPoint];
+                _targetTransform = checkPoits[actCheckPoint];
 
             }
         }

@@ -35,7 +35,7 @@ public class TriggerEnemy : MonoBehaviour
     {
         if (other.gameObject.GetComponent<Light>() || other.gameObject.GetComponentInChildren<Light>())
         {
-         Light getedLight = new Light();
+         Light getedLight = null;
          if (other.gameObject.GetComponent<Light>())
          {
             getedLight = other.gameObject.GetComponent<Light>();
@@ -76,8 +76,7 @@ public class TriggerEnemy : MonoBehaviour
                 // to 0.3 seconds. For example, a hold of 0.25 ticks down to 0.15, then 0.05, then
                 // -0.05, which is clamped to 0, so a new intensity is chosen on the fourth
                 // 0.1-second tick.
-                float rndInts = Random.Range(0.0f, defIntens * 0.8f);
-                getedLight.intensity = rndInts;
+                getedLight.intensity = Random.Range(0.0f, defIntens * 0.8f);
                 TimeDown = Random.Range(0.1f, 0.3f);
             }
             yield return new WaitForSeconds(0.1f);

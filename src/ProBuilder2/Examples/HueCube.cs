@@ -21,19 +21,18 @@ namespace ProBuilder2.Examples
 			for(int i = 0; i < num_shared_indices; i++)
 			{
 				// Group i gets hue i/n*360, so with 8 groups the hues are 0, 45, ..., 315.
-				c[i] = HSVtoRGB( ((float)i/(float)num_shared_indices) * 360f, 1f, 1f);
+				c[i] = HSVtoRGB( ((float)i/num_shared_indices) * 360f, 1f, 1f);
 			}
 
-			Color[] aoeu = pb.colors;
+			Color[] colors = pb.colors;
 
 			for(int i = 0; i < pb.sharedIndices.Length; i++)
 				foreach(int t in pb.sharedIndices[i].array)
-					aoeu[t] = c[i];
+					colors[t] = c[i];
 
-			pb.SetColors(aoeu);
+			pb.SetColors(colors);
 
 			pb.Refresh(RefreshMask.All);
-			return;
 		}
 
 		static Color HSVtoRGB(float h, float s, float v) {
