@@ -41,7 +41,7 @@ public class MainMenu : MonoBehaviour {
 
     public AudioClip HoverAudio;
     public AudioClip ClickAudio;
-    private AudioSource audioSourse;
+    private AudioSource audioSource;
 
     public IEnumerator launchLevel(string LevelName) 
     {
@@ -76,7 +76,7 @@ public class MainMenu : MonoBehaviour {
             Btn_Continue.interactable = false;
         }
 
-        audioSourse = GetComponent<AudioSource>();
+        audioSource = GetComponent<AudioSource>();
         Translate();
     }
 
@@ -260,12 +260,12 @@ public class MainMenu : MonoBehaviour {
 
     public void OnPointerEnter()
     {
-        audioSourse.PlayOneShot(HoverAudio);
+        audioSource.PlayOneShot(HoverAudio);
     }
 
     public void OnPointerDown()
     {
-        audioSourse.PlayOneShot(ClickAudio);
+        audioSource.PlayOneShot(ClickAudio);
     }
 
     /// <summary>
@@ -275,7 +275,7 @@ public class MainMenu : MonoBehaviour {
     {
         if (Btn_Continue.interactable == true)
         {
-            audioSourse.PlayOneShot(HoverAudio);
+            audioSource.PlayOneShot(HoverAudio);
         }
     }
 
@@ -283,7 +283,7 @@ public class MainMenu : MonoBehaviour {
     {
         if (Btn_Continue.interactable == true)
         {
-            audioSourse.PlayOneShot(ClickAudio);
+            audioSource.PlayOneShot(ClickAudio);
         }
     }
 

@@ -25,7 +25,7 @@ public class PauseMenu : MonoBehaviour {
 	/// Filled when pausing with the AudioSources that exist at that moment; resume unpauses this
 	/// same array, so sources created during the pause are not touched.
 	/// </summary>
-	AudioSource[] Go;
+	AudioSource[] sceneAudioSources;
 	/// <summary>
 	/// Starts false and is set true on every resume, so only a resume that follows a pause unpauses
 	/// the stored sources.
@@ -33,7 +33,7 @@ public class PauseMenu : MonoBehaviour {
 	bool audioOn;
 	public AudioClip HoverAudio;
 	public AudioClip ClickAudio;
-	private AudioSource audioSourse;
+	private AudioSource audioSource;
 	public bool pause;
 	private static PauseMenu myInstance;
 	
@@ -59,7 +59,7 @@ public class PauseMenu : MonoBehaviour {
 		// Applies the initial pause value, so a menu that starts unpaused hides its buttons and
 		// sets time scale to 1.
 		ChangeState();
-		audioSourse = GetComponent<AudioSource>();
+		audioSource = GetComponent<AudioSource>();
 	}
 	
 	public void Continue() {
@@ -192,10 +192,10 @@ public class PauseMenu : MonoBehaviour {
                 }
 			}
 			Black.SetActive(true);
-			Go = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
-			for (int i = 0; i < Go.Length; i++) {
-				if (Go[i] != audioSourse) {
-					Go[i].Pause();
+			sceneAudioSources = (AudioSource[])FindObjectsOfType(typeof(AudioSource));
+			for (int i = 0; i < sceneAudioSources.Length; i++) {
+				if (sceneAudioSources[i] != audioSource) {
+					sceneAudioSources[i].Pause();
 				}
 			}
 			audioOn = false;
@@ -220,10 +220,10 @@ public class PauseMenu : MonoBehaviour {
 			}
 			if (!audioOn) {
 				audioOn = true;
-				// Go is still null when the first call comes from Start before any pause.
-				if (Go != null) {
-					for( int i = 0; i < Go.Length; i++) {
-						Go[i].UnPause();
+				// sceneAudioSources is still null when the first call comes from Start before any pause.
+				if (sceneAudioSources != null) {
+					for( int i = 0; i < sceneAudioSources.Length; i++) {
+						sceneAudioSources[i].UnPause();
 					}
 				}
 			}
@@ -233,12 +233,12 @@ public class PauseMenu : MonoBehaviour {
 	public void OnPointerEnter()
 	{
 		Debug.Log("asd");
-		audioSourse.PlayOneShot(HoverAudio);
+		audioSource.PlayOneShot(HoverAudio);
 	}
 	
 	public void OnPointerDown()
 	{
-		audioSourse.PlayOneShot(ClickAudio);
+		audioSource.PlayOneShot(ClickAudio);
 	}
 	
 	public void OnPointerInteractableEnter()

@@ -14,26 +14,26 @@ public class SelectLang : MonoBehaviour {
 	public GameObject RussianAttention;
 	public AudioClip HoverAudio;
 	public AudioClip ClickAudio;
-	private AudioSource audioSourse;
+	private AudioSource audioSource;
 	private static SelectLang myInstance;
 	
 	void Start () {
 		if (!SelectLangOn) {
 			Load();
 		}
-		audioSourse = GetComponent<AudioSource>();
+		audioSource = GetComponent<AudioSource>();
 		EnglishAttention.SetActive(false);
 		RussianAttention.SetActive(false);
 	}
 	
 	public void OnPointerEnter()
 	{
-		audioSourse.PlayOneShot(HoverAudio);
+		audioSource.PlayOneShot(HoverAudio);
 	}
 	
 	public void OnPointerDown()
 	{
-		audioSourse.PlayOneShot(ClickAudio);
+		audioSource.PlayOneShot(ClickAudio);
 	}
 
 	public void English() {

@@ -672,8 +672,8 @@ public class bl_AllOptions : MonoBehaviour
     /// </summary>
     public void ApplyResolution()
     {
-        bool o = (AutoApplyResolution) ? useFullScreen : false;
-        Screen.SetResolution(Screen.resolutions[CurrentRS].width, Screen.resolutions[CurrentRS].height, o);
+        bool fullScreen = (AutoApplyResolution) ? useFullScreen : false;
+        Screen.SetResolution(Screen.resolutions[CurrentRS].width, Screen.resolutions[CurrentRS].height, fullScreen);
     }
     #region Save & Load
     /// <summary>
@@ -695,13 +695,13 @@ public class bl_AllOptions : MonoBehaviour
         CurrentVSC = PlayerPrefs.GetInt("VSyncCount", DefaultVSync);
         CurrentTL = PlayerPrefs.GetInt("TextureLimit", 0);
         CurrentSC = PlayerPrefs.GetInt("ShadowCascade", 2);
-        _showFPS = (PlayerPrefs.GetInt("ShowFPS", 0) == 1) ? true : false;
+        _showFPS = PlayerPrefs.GetInt("ShowFPS", 0) == 1;
         _volumen = PlayerPrefs.GetFloat("Volumen", 0.5f);
-        float r = PlayerPrefs.GetFloat("ShadowDistance", DefaultShadowDistance);
-        shadowProjection = (PlayerPrefs.GetInt("ShadowProjection", 1)) == 1 ? false : true; 
+        float shadowDistance = PlayerPrefs.GetFloat("ShadowDistance", DefaultShadowDistance);
+        shadowProjection = PlayerPrefs.GetInt("ShadowProjection", 1) != 1;
         ShadowProjectionType(true);
         // A missing "ResolutionMode" key counts as 1, so fullscreen is on by default.
-        useFullScreen = (PlayerPrefs.GetInt("ResolutionMode", 1) == 0) ? false : true;
+        useFullScreen = PlayerPrefs.GetInt("ResolutionMode", 1) != 0;
         _MouseSens = PlayerPrefs.GetFloat("MouseSens", 0.3f);     
         CheckSoundVolume();
         DefineResolution();
@@ -709,8 +709,8 @@ public class bl_AllOptions : MonoBehaviour
         // the slider is moved to match it.
         Volumen(_volumen);
         VolumenSlider.value = _volumen;
-        ShadowDistance(r);
-        ShadowDistanceSlider.value = r;
+        ShadowDistance(shadowDistance);
+        ShadowDistanceSlider.value = shadowDistance;
         MouseSensSlider.value = _MouseSens;      
         //Selection Quality
         ApplyResolution();
@@ -804,8 +804,8 @@ public class bl_AllOptions : MonoBehaviour
         ShadowCascadeText.text = ShadowCascadeNames[CurrentSC];
         //Resolution
         ResolutionText.text = Screen.resolutions[CurrentRS].width + " X " + Screen.resolutions[CurrentRS].height;
-        bool o = (AutoApplyResolution) ? useFullScreen : false;      
-        Screen.SetResolution(Screen.resolutions[CurrentRS].width, Screen.resolutions[CurrentRS].height, o);              
+        bool fullScreen = (AutoApplyResolution) ? useFullScreen : false;      
+        Screen.SetResolution(Screen.resolutions[CurrentRS].width, Screen.resolutions[CurrentRS].height, fullScreen);              
     }
     /// <summary>
     /// Everything before the yield runs inside the StartCoroutine call: all panels are hidden, then
