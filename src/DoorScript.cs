@@ -102,7 +102,7 @@ public class DoorScript : MonoBehaviour
 		// Negating the dot of world forward with the player-to-parent direction makes DoorSide
 		// positive when the player is on the parent's +Z side. The 10000 factor scales the value
 		// but not its sign, and zero counts as true.
-		DoorSide = -Vector3.Dot (Vector3.forward, ((this.transform.parent.transform.position - Player.transform.transform.position).normalized)) * 10000;
+		DoorSide = -Vector3.Dot (Vector3.forward, ((transform.parent.position - Player.transform.position).normalized)) * 10000;
 		if (DoorSide < 0)
 		{
 			DoorSideBool = false;

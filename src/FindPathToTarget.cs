@@ -103,9 +103,9 @@ public class FindPathToTarget : MonoBehaviour
 
         if (TargetToFallowTarget != null)
         {
-            if(Vector3.Distance(transform.position, transform.parent.gameObject.transform.position) > 2) 
+            if(Vector3.Distance(transform.position, transform.parent.position) > 2) 
             {
-                NMAT.Warp(transform.parent.transform.position);
+                NMAT.Warp(transform.parent.position);
                 transform.localPosition = new Vector3(0f, 0f, 0f);
             }
             if (ThislineRenderer.positionCount < 1)

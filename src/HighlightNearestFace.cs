@@ -77,8 +77,8 @@ public class HighlightNearestFace : MonoBehaviour
 			t.y += v[i].y;
 			t.z += v[i].z;
 		}
-		float _t = face.distinctIndices.Length;
-		t.x /= _t; t.y /= _t; t.z /= _t;
+		float count = face.distinctIndices.Length;
+		t.x /= count; t.y /= count; t.z /= count;
 		return t;
 	}
 }

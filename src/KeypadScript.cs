@@ -88,7 +88,7 @@ public class KeypadScript : MonoBehaviour
 
 		keyButtons = new List<Transform> ();
 		for (int i = 0; i <= 9; i++) {
-			keyButtons.Add (transform.GetChild (i).transform);
+			keyButtons.Add (transform.GetChild (i));
 		}
 
 		curButton = 1;

@@ -315,11 +315,8 @@ public class MoveNavMesh : MonoBehaviour
             _navAgent.SetDestination(RndNearPoint());
         }else{
             Vector3 point1;
-            point1 = new Vector3();
             Vector3 point2;
-            point2 = new Vector3();
             Vector3 randomPoint;
-            randomPoint = new Vector3();
 
             int actCorner = 1;
             while ((targetPath.corners[actCorner] - transform.position).sqrMagnitude <= _navAgent.stoppingDistance * _navAgent.stoppingDistance && actCorner < targetPath.corners.Length)

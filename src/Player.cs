@@ -434,7 +434,7 @@ public class Player : MonoBehaviour
 
                     if (PlayerPrefs.GetInt("english") == 1)
                     {
-                        playerText.GetComponent<Text>().text = "Use";
+                        playerText.text = "Use";
                     }
 
                     if (PlayerPrefs.GetInt("english") == 0)
@@ -465,7 +465,7 @@ public class Player : MonoBehaviour
                 playerText.enabled = true;
                 if (PlayerPrefs.GetInt("english") == 1)
                 {
-                    playerText.GetComponent<Text>().text = "Use";
+                    playerText.text = "Use";
                 }
 
                 if (PlayerPrefs.GetInt("english") == 0)
@@ -514,7 +514,7 @@ public class Player : MonoBehaviour
                     {
                         if (PlayerPrefs.GetInt("english") == 1)
                         {
-                            playerText.GetComponent<Text>().text = "Close";
+                            playerText.text = "Close";
                         }
 
                         if (PlayerPrefs.GetInt("english") == 0)
@@ -528,7 +528,7 @@ public class Player : MonoBehaviour
                     {
                         if (PlayerPrefs.GetInt("english") == 1)
                         {
-                            playerText.GetComponent<Text>().text = "Open";
+                            playerText.text = "Open";
                         }
 
                         if (PlayerPrefs.GetInt("english") == 0)
@@ -558,7 +558,7 @@ public class Player : MonoBehaviour
                     {
                         if (PlayerPrefs.GetInt("english") == 1)
                         {
-                            playerText.GetComponent<Text>().text = "Close";
+                            playerText.text = "Close";
                         }
 
                         if (PlayerPrefs.GetInt("english") == 0)
@@ -573,7 +573,7 @@ public class Player : MonoBehaviour
 
                         if (PlayerPrefs.GetInt("english") == 1)
                         {
-                            playerText.GetComponent<Text>().text = "Open";
+                            playerText.text = "Open";
                         }
 
                         if (PlayerPrefs.GetInt("english") == 0)

@@ -37,7 +37,7 @@ public class TutorialTextAnimation : MonoBehaviour {
 	void Start () 
 	{
 		TimerToPinPongB = TimerToPinPong;
-		Saved = new Color(TextToChange.GetComponent<Text> ().color.r, TextToChange.GetComponent<Text> ().color.g, TextToChange.GetComponent<Text> ().color.b, 1);
+		Saved = new Color(TextToChange.color.r, TextToChange.color.g, TextToChange.color.b, 1);
 
 		TimerToRepeatMessageB = TimerToRepeatMessage;	
 		TimerToDesapireBb=TimerToDesapire;
@@ -52,7 +52,7 @@ public class TutorialTextAnimation : MonoBehaviour {
 		} 
 		else 
 		{
-			TextToChange.GetComponent<Text> ().enabled = false;
+			TextToChange.enabled = false;
 			TextToChange.GetComponentInParent<Canvas> ().enabled = false;
 			TextToChange.GetComponentInParent<CanvasScaler> ().enabled = false;
 			TextToChange.GetComponentInParent<GraphicRaycaster> ().enabled = false;
@@ -84,16 +84,16 @@ public class TutorialTextAnimation : MonoBehaviour {
 		TextToChange.GetComponentInParent<Canvas> ().enabled = true;
 		TextToChange.GetComponentInParent<CanvasScaler> ().enabled = true;
 		TextToChange.GetComponentInParent<GraphicRaycaster> ().enabled = true;
-		TextToChange.GetComponent<Text> ().enabled = true;
+		TextToChange.enabled = true;
 		TimerToDesapire=TimerToDesapireBb;
 		TimerToReapiring=TimerToReapiringBb;
 		TimerToRepeatMessage = TimerToRepeatMessageB;
 		TimerToPinPong = TimerToPinPongBb;
 		TimerToPinPongTimer = TimerToPinPongTimerBb;
-		TextToChange.GetComponent<Text> ().color = new Color (1, 1, 1, 1);
+		TextToChange.color = new Color (1, 1, 1, 1);
 		Pin = true;
 		RedB = true;
-		while (TextToChange.GetComponent<Text>().color.a > 0) 
+		while (TextToChange.color.a > 0) 
 		{
 			TimerToDesapire = TimerToDesapire - Time.deltaTime;
 			TimerToPinPong = TimerToPinPong - Time.deltaTime;
@@ -121,16 +121,16 @@ public class TutorialTextAnimation : MonoBehaviour {
 				}
 
 					if(RedB)
-						TextToChange.GetComponent<Text> ().color = Color.Lerp (Saved, new Color (1, 0, 0, 1), TimerToPinPongTimer);
+						TextToChange.color = Color.Lerp (Saved, new Color (1, 0, 0, 1), TimerToPinPongTimer);
 
 					if (BlueB)
-						TextToChange.GetComponent<Text> ().color = Color.Lerp (Saved, new Color (0, 0, 1, 1), TimerToPinPongTimer);
+						TextToChange.color = Color.Lerp (Saved, new Color (0, 0, 1, 1), TimerToPinPongTimer);
 
 			}
 
 			if (TimerToDesapire < 0) 
 			{
-				TextToChange.GetComponent<Text> ().color = new Color (TextToChange.GetComponent<Text> ().color.r, TextToChange.GetComponent<Text> ().color.g, TextToChange.GetComponent<Text> ().color.b, TextToChange.GetComponent<Text> ().color.a - Time.deltaTime*SpeedOfFade);
+				TextToChange.color = new Color (TextToChange.color.r, TextToChange.color.g, TextToChange.color.b, TextToChange.color.a - Time.deltaTime*SpeedOfFade);
 			}			
 
 			TimerToReapiring = TimerToReapiring - Time.deltaTime;
@@ -143,7 +143,7 @@ public class TutorialTextAnimation : MonoBehaviour {
 			}
 			yield return null;
 		}
-		TextToChange.GetComponent<Text> ().enabled = false;
+		TextToChange.enabled = false;
 		TextToChange.GetComponentInParent<Canvas> ().enabled = false;
 		TextToChange.GetComponentInParent<CanvasScaler> ().enabled = false;
 		TextToChange.GetComponentInParent<GraphicRaycaster> ().enabled = false;

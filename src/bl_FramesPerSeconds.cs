@@ -32,7 +32,6 @@ public class bl_FramesPerSeconds : MonoBehaviour{
 
         deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
         float msec = deltaTime * 1000.0f;
-        float fps = Time.renderedFrameCount / Time.time;
         string text = string.Format("{0:0.0} ms ({1:0.} FPS)", msec, fps2+1); //Можно поменять местами FPS
         FPSText.text = text.ToUpper();
 		
