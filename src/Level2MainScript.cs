@@ -373,9 +373,9 @@ public class Level2MainScript : MonoBehaviour
 				float mag = targetDir.magnitude;
 				targetDir = targetDir / mag;
 				targetDir = (-Player2.transform.forward) - targetDir;
-				float A = Mathf.Abs (targetDir.x) + Mathf.Abs (targetDir.y) + Mathf.Abs (targetDir.z);
-				MonsterAudio.GetComponent<AudioSource> ().volume = A;
-				if (A < 0.1) {
+				float focus = Mathf.Abs (targetDir.x) + Mathf.Abs (targetDir.y) + Mathf.Abs (targetDir.z);
+				MonsterAudio.GetComponent<AudioSource> ().volume = focus;
+				if (focus < 0.1) {
 					radio2.GetComponent<Radio> ().ButtonToGlow.SetActive (true);
 				} else {
 					radio2.GetComponent<Radio> ().ButtonToGlow.SetActive (false);
