@@ -385,11 +385,11 @@ public class Level2Part1MainScript : MonoBehaviour
 					playerText.enabled = true; 
 					if (PlayerPrefs.GetInt("english") == 1)
 					{
-						playerText.GetComponent<Text>().text = "Take keys";
+						playerText.text = "Take keys";
 					}
 					if (PlayerPrefs.GetInt("english") == 0)
 					{
-						playerText.GetComponent<Text>().text = "Взять ключи";
+						playerText.text = "Взять ключи";
 					}
 					if ((Input.GetButtonDown("Use")) && (Time.timeScale != 0))
 					{
@@ -405,11 +405,11 @@ public class Level2Part1MainScript : MonoBehaviour
 					playerText.enabled = true; 
 					if (PlayerPrefs.GetInt("english") == 1)
 					{
-						playerText.GetComponent<Text>().text = "Open";
+						playerText.text = "Open";
 					}
 					if (PlayerPrefs.GetInt("english") == 0)
 					{
-						playerText.GetComponent<Text>().text = "Открыть";
+						playerText.text = "Открыть";
 					}
 					if ((Input.GetButtonDown("Use")) && (Time.timeScale != 0))
 					{
@@ -428,7 +428,7 @@ public class Level2Part1MainScript : MonoBehaviour
 					canvas.SetActive(true);
 					if (PlayerPrefs.GetInt("english") == 1)
 					{
-						playerText.GetComponent<Text>().text = "Use";
+						playerText.text = "Use";
 					}
 					if (PlayerPrefs.GetInt("english") == 0)
 					{
@@ -490,7 +490,7 @@ public class Level2Part1MainScript : MonoBehaviour
 					canvas.SetActive(true);
 					if (PlayerPrefs.GetInt("english") == 1)
 					{
-						playerText.GetComponent<Text>().text = "Use";
+						playerText.text = "Use";
 					}
 					if (PlayerPrefs.GetInt("english") == 0)
 					{
@@ -511,7 +511,7 @@ public class Level2Part1MainScript : MonoBehaviour
 					canvas.SetActive(true);
 					if (PlayerPrefs.GetInt("english") == 1)
 					{
-						playerText.GetComponent<Text>().text = "Use";
+						playerText.text = "Use";
 					}
 					if (PlayerPrefs.GetInt("english") == 0)
 					{
@@ -532,7 +532,7 @@ public class Level2Part1MainScript : MonoBehaviour
 					canvas.SetActive(true);
 					if (PlayerPrefs.GetInt("english") == 1)
 					{
-						playerText.GetComponent<Text>().text = "Use";
+						playerText.text = "Use";
 					}
 					if (PlayerPrefs.GetInt("english") == 0)
 					{
@@ -553,7 +553,7 @@ public class Level2Part1MainScript : MonoBehaviour
 					canvas.SetActive(true);
 					if (PlayerPrefs.GetInt("english") == 1)
 					{
-						playerText.GetComponent<Text>().text = "Use";
+						playerText.text = "Use";
 					}
 					if (PlayerPrefs.GetInt("english") == 0)
 					{
@@ -577,7 +577,7 @@ public class Level2Part1MainScript : MonoBehaviour
 						playerText.enabled = true; 
 						if (PlayerPrefs.GetInt("english") == 1)
 						{
-							playerText.GetComponent<Text>().text = "Use";
+							playerText.text = "Use";
 						}
 						if (PlayerPrefs.GetInt("english") == 0)
 						{
@@ -598,7 +598,7 @@ public class Level2Part1MainScript : MonoBehaviour
 						canvas.SetActive(true);
 						if (PlayerPrefs.GetInt("english") == 1)
 						{
-							playerText.GetComponent<Text>().text = "No electricity";
+							playerText.text = "No electricity";
 						}
 						if (PlayerPrefs.GetInt("english") == 0)
 						{
